@@ -702,7 +702,7 @@ public class DamienAI : MonoBehaviour
         searching = false;
         Camera.main.GetComponent<ChaseFOV>().beingChased = false;
         runTimer = false;
-        RuntimeServices.SetProperty(killZone.GetComponent("CleaverHit"), "enabled", false);
+        RuntimeServices.SetProperty(killZone.GetComponent("Cleaver"), "enabled", false);
         activeTimer = 0;
         agent.speed = 0f;
         UnityRuntimeServices.Invoke(

@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Start and Update are empty, so this component adds no behaviour.
+/// Records the room the player is now in, as DamienAI.Disappear reports it through NowInRoom.
 /// </summary>
 [System.Serializable]
 public class BeingChasedController : MonoBehaviour
 {
+	public int currentRoom;
+
 	// Use this for initialization
 	public void  Start ()
 	{
@@ -16,5 +18,10 @@ public class BeingChasedController : MonoBehaviour
 	public void  Update ()
 	{
 		
+	}
+
+	public void  NowInRoom (int room)
+	{
+		currentRoom = room;
 	}
 }

@@ -24,11 +24,11 @@ public class LockedDoor : MonoBehaviour
 		{
 			clicked = true;
 			((AudioSource)GetComponent(typeof(AudioSource))).PlayOneShot(lockedSound);
-			// The enemy is alerted only if damienManager has a non-null activeDamien that is
-			// active in the hierarchy; the properties are looked up by name at runtime.
-			if (!RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(damienManager, "activeDamien"), null) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(damienManager, "activeDamien"), "activeInHierarchy"), true))
+			// The enemy is alerted only if the DamienManager on damienManager has a non-null
+			// activeDamien that is active in the hierarchy; the properties are looked up by name.
+			if (!RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(damienManager.GetComponent<DamienManager>(), "activeDamien"), null) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(damienManager.GetComponent<DamienManager>(), "activeDamien"), "activeInHierarchy"), true))
 			{
-				UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(damienManager, "activeDamien"), "GetComponent", new object[] { typeof(DamienAI) }, typeof(MonoBehaviour)), "HearPlayer", new object[0], typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(damienManager.GetComponent<DamienManager>(), "activeDamien"), "GetComponent", new object[] { typeof(DamienAI) }, typeof(MonoBehaviour)), "HearPlayer", new object[0], typeof(MonoBehaviour));
 			}
 			StartCoroutine(ClickDelay());
 		}

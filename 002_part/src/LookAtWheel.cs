@@ -345,6 +345,11 @@ public class LookAtWheel : MonoBehaviour
 				RuntimeServices.SetProperty((object)(Component)this.GetComponent("SpinWheel"), "looking", (object)true);
 			}
 		}
+		if (((Component)other).CompareTag("Player") && !((PauseMenuEXTENDED)this.linda.GetComponent(typeof(PauseMenuEXTENDED))).paused)
+		{
+			this.inZone = true;
+			RuntimeServices.SetProperty((object)(Component)this.GetComponent("SpinWheel"), "inZone", (object)true);
+		}
 	}
 
 	public virtual void OnTriggerExit(Collider other)
@@ -356,6 +361,11 @@ public class LookAtWheel : MonoBehaviour
 				this.looking = false;
 				RuntimeServices.SetProperty((object)(Component)this.GetComponent("SpinWheel"), "looking", (object)false);
 			}
+		}
+		if (((Component)other).CompareTag("Player") && !((PauseMenuEXTENDED)this.linda.GetComponent(typeof(PauseMenuEXTENDED))).paused)
+		{
+			this.inZone = false;
+			RuntimeServices.SetProperty((object)(Component)this.GetComponent("SpinWheel"), "inZone", (object)false);
 		}
 	}
 

@@ -265,6 +265,11 @@ public class LookAtWheel2 : MonoBehaviour {
 			looking = true;
 			GetComponent<SpinWheel>().looking = true;
 		}
+		if(other.CompareTag("Player") && linda.GetComponent<PauseMenuEXTENDED>().paused == false)
+		{
+			inZone = true;
+			GetComponent<SpinWheel>().inZone = true;
+		}
 		
 	}
 
@@ -274,6 +279,11 @@ public class LookAtWheel2 : MonoBehaviour {
 		{
 			looking = false;
 			GetComponent<SpinWheel>().looking = false;
+		}
+		if(other.CompareTag("Player") && linda.GetComponent<PauseMenuEXTENDED>().paused == false)
+		{
+			inZone = false;
+			GetComponent<SpinWheel>().inZone = false;
 		}
 		
 	}

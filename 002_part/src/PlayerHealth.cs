@@ -41,7 +41,7 @@ public class PlayerHealth : MonoBehaviour
 	/// Each hit costs one point. At 2 and 1 the screen flashes red and gotHitNotifier stays raised
 	/// for 0.3 seconds; at 0 the death sequence runs. Health below 0 matches no branch.
 	/// </summary>
-	IEnumerator GotHit()
+	public IEnumerator GotHit()
 	{
 		health--;
 		
@@ -154,7 +154,7 @@ public class PlayerHealth : MonoBehaviour
 	/// <summary>
 	/// A death sequence with no sound or audio muting; the listed objects are deactivated instead.
 	/// </summary>
-	IEnumerator ShockedDead()
+	public IEnumerator ShockedDead()
 	{
 		Camera.main.GetComponent<CameraShake>().isDead = true;
 		Camera.main.GetComponent<SimpleSmoothMouseLook>().enabled = false;
@@ -178,7 +178,7 @@ public class PlayerHealth : MonoBehaviour
 	/// Hides the arrows and locks and hides the cursor before the shared death effects. Game over
 	/// waits for the full length of the death sound.
 	/// </summary>
-	IEnumerator PieceMakerDeath()
+	public IEnumerator PieceMakerDeath()
 	{
 		arrows.enabled = false;
 		Cursor.visible = false;
