@@ -43,7 +43,7 @@ public class MovementTests : EngineTest
         Input.SetAxis("Horizontal", 1);
         Input.SetAxis("Vertical", 1);
         Input.SetButton("Jump", true);
-        Engine.Frame();
+        Engine.Run(0.05f);
         Assert.True(Vector3.Distance(new Vector3(0.7071f, 0, -0.7071f), motor.inputMoveDirection) < 1e-3f);
         Assert.True(motor.inputJump);
         Input.SetAxis("Horizontal", 0);
