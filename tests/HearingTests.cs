@@ -111,6 +111,7 @@ public class HearingTests : EngineTest
         cleaver.canHit = true;
         Collider player = Build.Trigger("Player");
         p.health.health = 2;
+        Build.Anim(p.health.redScreen2, 1f, "red_screen_die");
         cleaver.SendMessage("OnTriggerEnter", player);
         Engine.Run(0.75f);
         cleaver.SendMessage("OnTriggerEnter", player);
@@ -233,7 +234,7 @@ public class HearingTests : EngineTest
     }
 
     [Fact]
-    public void ALockedDoorRattlesOnlyWhenLookedAtAndTellsNoInactiveDamien()
+    public void ALockedDoorRattlesOnlyWhenLookedAtAndNeitherItNorANoiseTellsAnInactiveDamien()
     {
         Hunt(new Vector3(0, 0, 10));
         AudioSource source = Build.Audio(null, 1f, "door");
@@ -247,5 +248,7 @@ public class HearingTests : EngineTest
         Click();
         Assert.Single(source.oneShots);
         Assert.False(d.ai.hearsPlayer);
+        Item(new Vector3(3, 0, 3)).SendMessage("MakeNoise");
+        Assert.Equal(new Vector3(0, 0, 10), d.ai.distractionPoint.position);
     }
 }
