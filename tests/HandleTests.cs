@@ -46,17 +46,11 @@ public class FanRoom
         shake = Build.Obj("mouse shake").AddComponent<MouseShake>();
         amp = Build.Obj("amperage").AddComponent<AmperageManager>();
         fan = Build.Obj("blood fan").AddComponent<BloodFan>();
-        lever = Build.Obj("Lever 5 (Kill)").AddComponent<Lever>();
-        var up = new AnimationClip { name = "lever_up", length = 0.5f };
-        up.AddEvent(new AnimationEvent { time = 0.5f, functionName = "OpenDoor", intParameter = 2 });
-        lever.gameObject.AddComponent<Animation>().AddClip(up, "lever_up");
+        lever = Lever("Lever 5 (Kill)");
         lever.isKillLever = true;
-        lever.linda = p.linda;
-        lever.trapObject = fan.gameObject;
-        lever.trapScriptName = "BloodFan";
+        lever.enabled = lever.canFlip = false;
         lever.theDoor = Build.Obj("exit door");
         Build.Anim(lever.theDoor, 1f, "metal_door_open");
-        lever.canFlip = false;
         for (int i = 0; i < 3; i++)
         {
             h[i] = Build.Obj("handle " + i).AddComponent<LookAtHandle>();
@@ -78,6 +72,29 @@ public class FanRoom
         fan.escapeLever = lever.gameObject;
         Fill(fan);
         room.Play();
+    }
+
+    /// <summary>A BloodFan lever whose "lever_up" clip calls OpenDoor(2) at its end.</summary>
+    public Lever Lever(string name)
+    {
+        var l = Build.Obj(name).AddComponent<Lever>();
+        var up = new AnimationClip { name = "lever_up", length = 0.5f };
+        up.AddEvent(new AnimationEvent { time = 0.5f, functionName = "OpenDoor", intParameter = 2 });
+        l.gameObject.AddComponent<Animation>().AddClip(up, "lever_up");
+        l.linda = p.linda;
+        l.trapObject = fan.gameObject;
+        l.trapScriptName = "BloodFan";
+        l.lightsToChangeMaterialOf = new GameObject[0];
+        return l;
+    }
+
+    /// <summary>Linda looks at the lever and clicks it; its clip plays out.</summary>
+    public void Pull(Lever l)
+    {
+        l.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
+        Input.SetMouseButton(0, true);
+        Engine.Run(0.6f);
+        Input.SetMouseButton(0, false);
     }
 
     /// <summary>Linda walks into handle i's zone and looks at it.</summary>
