@@ -15,7 +15,10 @@ public class FanRoom
     public AudioSource room = Build.Audio(null, 99f, "room");
     public MouseShake shake;
     public CameraShake camShake;
-    public static readonly string[] Clips = { "alert_flash", "lungs_hud_in", "blood_fan_turn", "cauterize", "blood_fan_table_freed", "metal_door_open" };
+    public static readonly string[] Clips = ("alert_flash lungs_hud_in blood_fan_turn blood_stop blood_decrease blood_increase_1 blood_increase_2 blood_increase_3 blood_increase_4 blood_plane_fade_in "
+        + "blood_pump_motor_in blood_pump_motor_out blood_pumping_out blood_rain_1_in blood_rain_1_out blood_rain_2_in blood_rain_2_out blood_run_1_in blood_run_1_out bowl_raise_2 cauterize "
+        + "blood_fan_table_freed blood_fan_syringe_inject funnel_blood_decrease funnel_blood_increase_1 funnel_blood_increase_2 funnel_blood_increase_3 funnel_blood_stop "
+        + "funnel_inject_2 funnel_inject_3 funnel_inject_4 funnel_inject_5 funnel_withdraw victim_skin_fade").Split(' ');
 
     /// <summary>Gives each unset object field of a script its own object (with the room's clips), as the scene's references.</summary>
     void Fill(MonoBehaviour b)
