@@ -186,9 +186,8 @@ public class MetalDoorCloseTrigger : MonoBehaviour {
 				// the door closed.
 				StartCoroutine(BlackScreenDelay(2));
 				Material[] lightMats = (circuitBoxLightObject.GetComponent(typeof(Renderer)) as Renderer).materials;
-				// Only the array copy returned by materials is changed here; it is never assigned
-				// back to the renderer.
 				lightMats[1] = circuitBoxLightOnMaterial;
+				(circuitBoxLightObject.GetComponent(typeof(Renderer)) as Renderer).materials = lightMats;
 				wheelMaterial.color = Color.white;
 					foreach(var item in lightsToTurnOn) {
 						item.enabled = true;
@@ -218,6 +217,7 @@ public class MetalDoorCloseTrigger : MonoBehaviour {
 				StartCoroutine(BlackScreenDelay(2));
 				Material[] lightMats2 = (circuitBoxLightObject.GetComponent(typeof(Renderer)) as Renderer).materials;
 				lightMats2[1] = circuitBoxLightOnMaterial;
+				(circuitBoxLightObject.GetComponent(typeof(Renderer)) as Renderer).materials = lightMats2;
 					foreach(var item2 in lightsToTurnOn) {
 						item2.enabled = true;
 						if(item2.GetComponent(typeof(AudioSource))!=null)
@@ -299,6 +299,7 @@ public class MetalDoorCloseTrigger : MonoBehaviour {
 		(circuitBoxLight.GetComponent(typeof(AudioSource)) as AudioSource).Play ();
 		Material[] lightMats3 = (circuitBoxLightObject.GetComponent(typeof(Renderer)) as Renderer).materials;
 		lightMats3[1] = circuitBoxLightOnMaterial;
+		(circuitBoxLightObject.GetComponent(typeof(Renderer)) as Renderer).materials = lightMats3;
 		circuitBoxLight.enabled = true;
 	}
 	
