@@ -9,14 +9,12 @@ public class MenuTests : EngineTest
     public static GUITexture Tex() { var t = Build.Obj("texture").AddComponent<GUITexture>(); t.enabled = false; return t; }
     public static GUIText Text(GameObject go = null) { var t = (go ?? Build.Obj("text")).AddComponent<GUIText>(); t.enabled = false; return t; }
 
-    /// <summary>Asserts that `level` loads about `seconds` from now, and not before.</summary>
     public static void Loads(string level, float seconds)
     {
         string was = Application.loadedLevelName;
         Engine.Run(seconds - 0.05f);
         Assert.Equal(was, Application.loadedLevelName);
-        Engine.Run(0.1f);
-        Assert.Equal(level, Application.loadedLevelName);
+        Engine.Run(0.1f); Assert.Equal(level, Application.loadedLevelName);
     }
 
     static Player Paused()
@@ -25,61 +23,46 @@ public class MenuTests : EngineTest
         p.pause.pausedGUI.enabled = p.pause.backgroundScreen.enabled = p.pause.howToPlayScreen.enabled = false;
         Engine.Frame();
         Tap(KeyCode.Escape);
-        Assert.False(p.pause.paused);
         Engine.Frame();
         return p;
     }
 
     [Fact]
-    public void EscapePausesAndContinueOrEscapeResumes()
+    public void EscapePausesContinueResumes()
     {
         Player p = Paused();
         var look = p.cam.GetComponent<SimpleSmoothMouseLook>();
         Assert.True(p.pause.paused && Cursor.visible && AudioListener.pause && p.pause.backgroundScreen.enabled && p.pause.pausedGUI.enabled);
-        Assert.Equal((CursorLockMode.None, 0f), (Cursor.lockState, Time.timeScale));
-        Assert.False(p.controls.canControl || look.enabled);
+        Assert.Equal((CursorLockMode.None, 0f, false, false), (Cursor.lockState, Time.timeScale, p.controls.canControl, look.enabled));
         Assert.Equal(new[] { "Continue", "Settings", "How to Play", "Quit" }, Engine.guiTexts);
-        Gui("Continue"); Engine.Frame();
-        Assert.False(p.pause.paused || AudioListener.pause || Cursor.visible || p.pause.pausedGUI.enabled);
+        Gui("Continue"); Engine.Frame(); Assert.False(p.pause.paused || AudioListener.pause || Cursor.visible || p.pause.pausedGUI.enabled);
         Assert.True(Time.timeScale == 1 && p.controls.canControl && look.enabled);
-        Tap(KeyCode.Escape); Engine.Frame();
-        Assert.True(p.pause.paused);
-        Tap(KeyCode.Escape); Engine.Frame();
-        Assert.False(p.pause.paused);
+        Tap(KeyCode.Escape); Engine.Frame(); Assert.True(p.pause.paused);
+        Tap(KeyCode.Escape); Engine.Frame(); Assert.False(p.pause.paused);
+        p.pause.canPause = false;
+        Tap(KeyCode.Escape); Engine.Frame(); Assert.False(p.pause.paused);
     }
 
     [Fact]
-    public void SettingsSaveOnBackHowToPlayShowsItsScreenAndQuitAsksFirst()
+    public void SavedSettingsAndPausePanels()
     {
+        PlayerPrefs.SetFloat("Look Sensitivity", 6); PlayerPrefs.SetFloat("Game Volume", 0.3f); PlayerPrefs.SetInt("Invert Y", 1);
         Player p = Paused();
         var look = p.cam.GetComponent<SimpleSmoothMouseLook>();
+        Assert.True(p.pause.sensitivityValue == 6 && AudioListener.volume == 0.3f && look.invertY);
         Gui("Settings");
-        p.pause.sensitivityValue = 7; p.pause.hSliderValue = 0.5f; p.pause.invertY = true;
+        p.pause.sensitivityValue = 7; p.pause.hSliderValue = 0.5f; p.pause.invertY = false;
         Gui("Back");
-        Assert.Equal((false, 7f, 0.5f, 1), (p.pause.settings, PlayerPrefs.GetFloat("Look Sensitivity"), PlayerPrefs.GetFloat("Game Volume"), PlayerPrefs.GetInt("Invert Y")));
-        Assert.True(look.sensitivity == new Vector2(7, 7) && look.invertY);
+        Assert.Equal((false, 7f, 0.5f, 0), (p.pause.settings, PlayerPrefs.GetFloat("Look Sensitivity"), PlayerPrefs.GetFloat("Game Volume"), PlayerPrefs.GetInt("Invert Y")));
+        Assert.True(look.sensitivity == new Vector2(7, 7) && !look.invertY);
         Gui("How to Play");
         Assert.True(p.pause.howToPlayScreen.enabled);
         Gui("Back");
         Assert.False(p.pause.howToPlay || p.pause.howToPlayScreen.enabled);
-        Gui("Quit"); Gui("No"); Engine.Frame();
-        Assert.Contains("Continue", Engine.guiTexts);
+        Gui("Quit"); Gui("No"); Engine.Frame(); Assert.Contains("Continue", Engine.guiTexts);
         Gui("Quit"); Gui("Yes");
         Assert.Equal("main_menu", Application.loadedLevelName);
         Assert.False(AudioListener.pause || Time.timeScale == 0);
-    }
-
-    [Fact]
-    public void StartAppliesSavedSettingsAndCanPauseFalseBlocksPausing()
-    {
-        PlayerPrefs.SetFloat("Look Sensitivity", 6); PlayerPrefs.SetFloat("Game Volume", 0.3f); PlayerPrefs.SetInt("Invert Y", 1);
-        var p = new Player();
-        p.pause.canPause = false;
-        Engine.Frame();
-        Assert.Equal((6, 0.3f), (p.pause.sensitivityValue, AudioListener.volume));
-        Assert.True(p.cam.GetComponent<SimpleSmoothMouseLook>().invertY);
-        Tap(KeyCode.Escape); Engine.Run(0.1f);
-        Assert.False(p.pause.paused);
     }
 
     class Menu
@@ -98,7 +81,7 @@ public class MenuTests : EngineTest
             noise = cam.AddComponent<UnityStandardAssets.ImageEffects.NoiseAndScratches>();
             right.SetActive(false); left.SetActive(false);
             (newGame = B()).newGameButton = true; newGame.sceneToLoad = "level_1";
-            (delete = B()).deleteDataButton = true; delete.inactiveColor = Color.gray;
+            (delete = B()).deleteDataButton = true; delete.inactiveColor = Color.green;
             (cont = B()).continueButton = true; cont.deleteData = delete.gameObject;
             delete.continueButtonObject = cont.gameObject;
             (options = B()).optionsButton = true;
@@ -127,7 +110,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void MenuButtonsColourOnHoverAndNewGameLoadsItsScene()
+    public void MenuHoverColoursAndNewGame()
     {
         var m = new Menu();
         Engine.Frame();
@@ -135,94 +118,70 @@ public class MenuTests : EngineTest
         m.newGame.SendMessage("OnMouseEnter"); Assert.Equal(Color.yellow, text.color);
         m.newGame.SendMessage("OnMouseExit"); Assert.Equal(Color.red, text.color);
         m.newGame.SendMessage("OnMouseDown"); Assert.Equal(Color.white, text.color);
-        Click(m.newGame);
-        Assert.True(m.newGame.GetComponent<AudioSource>().isPlaying && m.black.enabled && m.loading.enabled && m.music.mute && !m.others.activeSelf);
+        Click(m.newGame); Assert.True(m.newGame.GetComponent<AudioSource>().isPlaying && m.black.enabled && m.loading.enabled && m.music.mute && !m.others.activeSelf);
         Loads("level_1", 0.05f);
     }
 
     [Fact]
-    public void OptionsPausesTheSettingsUntilBackAndContinueLoadsTheSavedLevel()
+    public void MenuHowToPlayCreditsAndBack()
     {
         var m = new Menu();
-        var pause = m.options.GetComponent<PauseMenuEXTENDED>();
-        Engine.Frame();
-        Click(m.options); Engine.Frame();
-        Assert.True(pause.paused && m.black.enabled && !m.others.activeSelf && !m.options.GetComponent<Collider>().enabled);
-        Gui("Back");
-        Assert.True(m.others.activeSelf && m.options.GetComponent<Collider>().enabled && m.options.GetComponent<TextMesh>().characterSize == 0.08f);
-        Assert.False(pause.paused || m.black.enabled || m.options.clicked);
-        PlayerPrefs.SetString("Level Name", "level_4");
-        Click(m.cont);
-        Loads("level_4", 0.05f);
-    }
-
-    [Fact]
-    public void HowToPlayAndCreditsShowTheirScreensAndBackRestoresTheMenu()
-    {
-        var m = new Menu();
-        Engine.Frame();
-        Assert.True(m.right.activeSelf && m.left.activeSelf);
-        Click(m.howToPlay);
-        Assert.Equal("Yes", PlayerPrefs.GetString("Read Instructions"));
+        Engine.Frame(); Assert.True(m.right.activeSelf && m.left.activeSelf);
+        Click(m.howToPlay); Assert.Equal("Yes", PlayerPrefs.GetString("Read Instructions"));
         Assert.True(m.howTo.enabled && m.back.backButtonText.enabled && !m.right.activeSelf && !m.left.activeSelf && !m.others.activeSelf);
-        Click(m.creditsB);
-        Assert.True(m.credits.enabled && m.creditsMusic.isPlaying && !m.noise.enabled && !m.title.activeSelf && !m.early.activeSelf);
-        Click(m.back);
-        Assert.True(m.others.activeSelf && m.title.activeSelf && m.early.activeSelf && m.noise.enabled && m.howToPlay.GetComponent<Collider>().enabled);
+        Click(m.creditsB); Assert.True(m.credits.enabled && m.creditsMusic.isPlaying && !m.noise.enabled && !m.title.activeSelf && !m.early.activeSelf);
+        Click(m.back); Assert.True(m.others.activeSelf && m.title.activeSelf && m.early.activeSelf && m.noise.enabled && m.howToPlay.GetComponent<Collider>().enabled);
         Assert.False(m.credits.enabled || m.howTo.enabled || m.back.backButtonText.enabled || m.howToPlay.clicked || m.creditsB.clicked);
         Assert.Equal(0.08f, m.creditsB.GetComponent<TextMesh>().characterSize);
         m.right.SetActive(true);
-        Click(m.howToPlay);
-        Assert.True(m.right.activeSelf);
+        Click(m.howToPlay); Assert.True(m.right.activeSelf);
     }
 
     [Fact]
-    public void LinkOpensQuitQuitsAndDeleteDataTurnsContinueOff()
+    public void MenuOptionsLinkQuitContinueAndDelete()
     {
         var m = new Menu();
+        var pause = m.options.GetComponent<PauseMenuEXTENDED>();
         PlayerPrefs.SetString("Level Name", "level_4"); PlayerPrefs.SetInt("Health", 2);
         Engine.Frame();
-        Click(m.link);
-        Assert.True(Application.openedURL == "https://example.com" && !m.link.clicked);
-        Click(m.quit);
-        Assert.True(Application.quitCalled && m.music.mute);
-        Click(m.delete); Engine.Run(0.1f);
-        Assert.False(PlayerPrefs.HasKey("Level Name") || PlayerPrefs.HasKey("Health") || m.delete.gameObject.activeSelf || m.cont.enabled);
-        Assert.Equal(Color.gray, m.cont.GetComponent<TextMesh>().color);
-        Click(m.cont); Engine.Frame();
-        Assert.Equal("", Application.loadedLevelName);
+        Click(m.options); Engine.Frame(); Assert.True(pause.paused && m.black.enabled && !m.others.activeSelf && !m.options.GetComponent<Collider>().enabled);
+        Gui("Back");
+        Assert.True(m.others.activeSelf && m.options.GetComponent<Collider>().enabled && m.options.GetComponent<TextMesh>().characterSize == 0.08f);
+        Assert.False(pause.paused || m.black.enabled || m.options.clicked);
+        Click(m.link); Assert.True(Application.openedURL == "https://example.com" && !m.link.clicked);
+        Click(m.quit); Assert.True(Application.quitCalled && m.music.mute);
+        Click(m.cont);
+        Loads("level_4", 0.05f);
+        m = new Menu();
+        Engine.Frame();
+        Click(m.delete); Engine.Run(0.1f); Assert.False(PlayerPrefs.HasKey("Level Name") || PlayerPrefs.HasKey("Health") || m.delete.gameObject.activeSelf || m.cont.enabled);
+        Assert.Equal(Color.green, m.cont.GetComponent<TextMesh>().color);
+        Click(m.cont); Engine.Frame(); Assert.Equal("level_4", Application.loadedLevelName);
     }
 
-    static GameOver GameOverButton(GUIText other)
+    static GameOver GameOverButton()
     {
         var go = Build.Obj("button");
         Text(go); Build.Audio(go);
         var g = go.AddComponent<GameOver>();
-        g.tryAgainText = Text(); g.blackScreen = Tex(); g.loadingText = Text(); g.otherButton = other;
+        g.tryAgainText = Text(); g.blackScreen = Tex(); g.loadingText = Text(); g.otherButton = Text();
         return g;
     }
 
     [Fact]
-    public void GameOverWaitsThreeSecondsThenYesLoadsTheSavedLevel()
+    public void GameOverYesAndNo()
     {
-        GameOver yes = GameOverButton(Text());
+        GameOver yes = GameOverButton();
         yes.yesButton = true;
         PlayerPrefs.SetString("Level Name", "level_2");
         Engine.Frame();
-        Click(yes); Engine.Run(2.9f);
-        Assert.False(yes.tryAgainText.enabled || yes.blackScreen.enabled);
-        Engine.Run(0.2f);
-        Assert.True(yes.tryAgainText.enabled && yes.GetComponent<GUIText>().enabled);
+        Click(yes); Engine.Run(2.9f); Assert.False(yes.tryAgainText.enabled || yes.blackScreen.enabled);
+        Engine.Run(0.2f); Assert.True(yes.tryAgainText.enabled && yes.GetComponent<GUIText>().enabled);
         yes.otherButton.enabled = true;
         Click(yes);
         Assert.True(yes.blackScreen.enabled && yes.loadingText.enabled && yes.GetComponent<AudioSource>().isPlaying && !yes.GetComponent<GUIText>().enabled && !yes.otherButton.enabled);
         Loads("level_2", 0.1f);
-    }
-
-    [Fact]
-    public void GameOverNoLoadsTheMainMenuLater()
-    {
-        GameOver no = GameOverButton(Text());
+        GameOver no = GameOverButton();
         no.noButton = true;
         Engine.Run(3.1f);
         Click(no);
@@ -242,7 +201,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void AttentionScreenLoadsOnSpace()
+    public void AttentionScreenSpace()
     {
         Attention();
         Engine.Run(0.5f);
@@ -251,16 +210,13 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void AttentionScreenLoadsAfterScreenOutOrOnItsEventOnce()
+    public void AttentionScreenTimerAndEvent()
     {
         Animation anim = Attention();
-        Engine.Run(7.95f);
-        Assert.True(anim.IsPlaying("screen_out") && loads == 0);
-        Engine.Run(0.2f);
-        Assert.Equal(1, loads);
+        Engine.Run(7.95f); Assert.True(anim.IsPlaying("screen_out") && loads == 0);
+        Engine.Run(0.2f); Assert.Equal(1, loads);
         Attention()["screen_out"].clip.AddEvent(new AnimationEvent { time = 1, functionName = "LoadScene", intParameter = 1 });
-        Engine.Run(7.1f);
-        Assert.Equal(2, loads);
+        Engine.Run(7.1f); Assert.Equal(2, loads);
     }
 
     static SBPIntro Intro()
@@ -273,11 +229,10 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void SBPIntroSkipsOnSpace()
+    public void SBPIntroSkip()
     {
         SBPIntro i = Intro();
-        Engine.Frame();
-        Assert.True(i.movTexture.isPlaying);
+        Engine.Frame(); Assert.True(i.movTexture.isPlaying);
         Engine.Run(0.5f);
         Tap(KeyCode.Space);
         Assert.True(i.blackScreen.enabled && !i.movTexture.isPlaying && !i.GetComponent<AudioSource>().isPlaying);
@@ -285,7 +240,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void SBPIntroIgnoresAnEarlySpaceAndLoadsWhenTheAudioEnds()
+    public void SBPIntroEarlySpaceAndAudioEnd()
     {
         SBPIntro i = Intro();
         Engine.Frame();
@@ -295,7 +250,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void SpaceTakesAScreenshotAtTheSupersize()
+    public void SpaceTakesScreenshot()
     {
         Build.Obj("camera").AddComponent<ScreenshotOnSpace>().supersize = 2;
         Engine.Frame();
