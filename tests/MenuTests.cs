@@ -131,7 +131,7 @@ public class MenuTests : EngineTest
         Assert.True(m.howTo.enabled && m.back.backButtonText.enabled && !m.right.activeSelf && !m.left.activeSelf && !m.others.activeSelf);
         Click(m.creditsB); Assert.True(m.credits.enabled && m.creditsMusic.isPlaying && !m.noise.enabled && !m.title.activeSelf && !m.early.activeSelf);
         Click(m.back); Assert.True(m.others.activeSelf && m.title.activeSelf && m.early.activeSelf && m.noise.enabled && m.howToPlay.GetComponent<Collider>().enabled);
-        Assert.False(m.credits.enabled || m.howTo.enabled || m.back.backButtonText.enabled || m.howToPlay.clicked || m.creditsB.clicked);
+        Assert.False(m.credits.enabled || m.howTo.enabled || m.back.backButtonText.enabled || m.back.clicked || m.howToPlay.clicked || m.creditsB.clicked);
         Assert.Equal(0.08f, m.creditsB.GetComponent<TextMesh>().characterSize);
         m.right.SetActive(true);
         Click(m.howToPlay); Assert.True(m.right.activeSelf);
