@@ -42,7 +42,6 @@ public class FanRoom
     public FanRoom()
     {
         p.cam.AddComponent<AudioLowPassFilter>();
-        Build.Anim(p.health.redScreen2, 1f, "red_screen_die");
         p.cam.GetComponent<MotionBlur>().enabled = false;
         camShake = p.cam.GetComponent<CameraShake>();
         camShake.inBloodFanRoom = true;

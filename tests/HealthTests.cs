@@ -5,11 +5,10 @@ using Xunit;
 
 public class HealthTests : EngineTest
 {
-    /// <summary>The player with the die clip on the second red screen and a sound to mute, and a game_over scene.</summary>
+    /// <summary>The player with a sound to mute, and a game_over scene.</summary>
     static Player Dying(out VignetteAndChromaticAberration vig)
     {
         var p = new Player();
-        Build.Anim(p.health.redScreen2, 1f, "red_screen_die");
         p.health.audioSourcesToMute = new[] { Build.Audio() };
         p.health.objectsToMuteWhenDead = new[] { Build.Audio() };
         Engine.RegisterScene("game_over", () => { });

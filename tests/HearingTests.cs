@@ -111,7 +111,6 @@ public class HearingTests : EngineTest
         cleaver.canHit = true;
         Collider player = Build.Trigger("Player");
         p.health.health = 2;
-        Build.Anim(p.health.redScreen2, 1f, "red_screen_die");
         cleaver.SendMessage("OnTriggerEnter", player);
         Engine.Run(0.75f);
         cleaver.SendMessage("OnTriggerEnter", player);

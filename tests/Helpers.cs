@@ -91,6 +91,7 @@ public class Player
         health.redScreen = Build.Obj("red screen");
         Build.Anim(health.redScreen, 0.5f, "red_screen");
         health.redScreen2 = Build.Obj("red screen 2");
+        Build.Anim(health.redScreen2, 1f, "red_screen_die");
         health.dieSound = Build.Audio(null, 2f, "die");
         health.audioSourcesToMute = new AudioSource[0];
         health.objectsToMuteWhenDead = new AudioSource[0];
@@ -129,7 +130,6 @@ public class Pursuer
         beingChased = Build.Obj("BeingChasedController");
         beingChased.AddComponent<BeingChasedController>();
         damien = Build.Obj("Damien", "Damien");
-        damien.transform.position = at;
         agent = damien.AddComponent<UnityEngine.AI.NavMeshAgent>();
         Build.Audio(damien, 5f, "panting").loop = true;
         body = Build.Obj("body", "Untagged", damien);
@@ -164,5 +164,6 @@ public class Pursuer
         ai.swingSound = Build.Audio(null, 0.5f, "swing");
         ai.objectsToActivate = new GameObject[0];
         player.health.damienManager = manager;
+        damien.transform.position = at;
     }
 }
