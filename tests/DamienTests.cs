@@ -1,20 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-public class DamienTests : EngineTest
+public class DamienTests : HuntTest
 {
-    Player p;
-    Pursuer d;
-
-    /// <summary>The player at the origin and Damien at `at`, entering by roomSearchPoints as a scene sets him.</summary>
-    void Hunt(Vector3 at, bool chase = false)
-    {
-        p = new Player();
-        d = new Pursuer(p, at);
-        d.ai.enterFirst = true;
-        d.ai.chaseAtStart = chase;
-        Engine.Frame();
-    }
 
     void Hold(bool held, params string[] buttons) { foreach (string b in buttons) Input.SetButton(b, held); }
 

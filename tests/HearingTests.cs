@@ -1,19 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-public class HearingTests : EngineTest
+public class HearingTests : HuntTest
 {
-    Player p;
-    Pursuer d;
-
-    void Hunt(Vector3 at, bool chase = false)
-    {
-        p = new Player();
-        d = new Pursuer(p, at);
-        d.ai.enterFirst = true;
-        d.ai.chaseAtStart = chase;
-        Engine.Frame();
-    }
 
     /// <summary>A "Pickup" item, breakable (with destruction wired to the DamienManager) or not.</summary>
     GameObject Item(Vector3 at, bool breakable = true)

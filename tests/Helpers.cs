@@ -167,3 +167,20 @@ public class Pursuer
         damien.transform.position = at;
     }
 }
+
+/// <summary>Tests of the player hunted by Damien.</summary>
+public abstract class HuntTest : EngineTest
+{
+    protected Player p;
+    protected Pursuer d;
+
+    /// <summary>The player at the origin and Damien at `at`, entering by roomSearchPoints as a scene sets him.</summary>
+    protected void Hunt(Vector3 at, bool chase = false)
+    {
+        p = new Player();
+        d = new Pursuer(p, at);
+        d.ai.enterFirst = true;
+        d.ai.chaseAtStart = chase;
+        Engine.Frame();
+    }
+}
