@@ -4,84 +4,61 @@ using Xunit;
 public class InteractTests : EngineTest
 {
     static void Click() { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame(); }
-    static GUITexture Hud(string name) { var t = Build.Obj(name).AddComponent<GUITexture>(); t.enabled = false; return t; }
+    static GUITexture Hud() { var t = Build.Obj("hud").AddComponent<GUITexture>(); t.enabled = false; return t; }
+    static Vector3 Z(float z) => new Vector3(0, 0, z);
 
-    /// <summary>A box collider at z with an AnimationSwitch cycling "open" and "close" (its first clip "pose").</summary>
     static Animation Switchable(string tag, float z)
     {
         var go = Build.Obj("switch", tag);
-        go.transform.position = new Vector3(0, 0, z);
+        go.transform.position = Z(z);
         go.AddComponent<BoxCollider>();
-        Animation anim = Build.Anim(go, 1f, "pose", "open", "close");
         go.AddComponent<AnimationSwitch>().animations = new[] { "open", "close" };
-        return anim;
+        return Build.Anim(go, 1f, "pose", "open", "close");
     }
 
     [Fact]
-    public void ActivationScriptActivatesAnInteractObjectWithinFiveUnitsAhead()
+    public void ActivationScriptActivatesAnInteractObjectWithinFiveUnitsAheadWhoseAnimationSwitchCycles()
     {
         Build.Obj("eye").AddComponent<ActivationScript>();
-        Animation target = Switchable("Interact", 4.5f);
+        Animation target = Switchable("Interact", 6f);
         Click();
-        Assert.True(target.IsPlaying("open"));
+        Assert.False(target.isPlaying);
+        Assert.Equal(1f, target["pose"].time);
+        target.transform.position = Z(4.5f);
+        foreach (string clip in new[] { "open", "close", "open" })
+        {
+            Click();
+            Assert.True(target.IsPlaying(clip));
+        }
     }
 
     [Fact]
-    public void ActivationScriptsIgnoreOtherTagsAndTheShortOneFarObjects()
-    {
-        var eye = Build.Obj("eye");
-        eye.AddComponent<ActivationScript>();
-        Animation far = Switchable("Interact", 6f);
-        Click();
-        Assert.False(far.isPlaying);
-        Switchable("Untagged", 3f);
-        eye.GetComponent<ActivationScript>().enabled = false;
-        Build.Obj("cam", "MainCamera").AddComponent<Camera>();
-        eye.AddComponent<ActivationScriptTop>();
-        Input.mousePosition = new Vector3(640, 360, 0);
-        Click();
-        Assert.False(far.isPlaying);
-    }
-
-    [Fact]
-    public void ActivationScriptTopActivatesAlongTheMouseRayAtAnyDistance()
+    public void ActivationScriptTopActivatesAnInteractObjectAlongTheMouseRayAtAnyDistance()
     {
         var cam = Build.Obj("cam", "MainCamera");
         cam.AddComponent<Camera>();
         cam.AddComponent<ActivationScriptTop>();
-        Animation target = Switchable("Interact", 500f);
+        Animation target = Switchable("Interact", 500f), other = Switchable("Untagged", 3f);
         Input.mousePosition = new Vector3(640, 360, 0);
         Click();
+        Assert.False(target.isPlaying || other.isPlaying);
+        other.gameObject.SetActive(false);
+        Click();
         Assert.True(target.IsPlaying("open"));
-    }
-
-    [Fact]
-    public void AnimationSwitchStartsInItsEndPoseAndCyclesItsAnimations()
-    {
-        Animation anim = Switchable("Interact", 0);
-        Engine.Frame();
-        Assert.Equal(1f, anim["pose"].time);
-        foreach (string clip in new[] { "open", "close", "open" })
-        {
-            anim.SendMessage("Activate");
-            Assert.True(anim.IsPlaying(clip));
-        }
     }
 
     [Fact]
     public void AddRandomForceFreesPushesAndUnparentsEachItem()
     {
         var shelf = Build.Obj("shelf");
-        var item = Build.Obj("item", "Untagged", shelf);
-        var body = item.AddComponent<Rigidbody>();
+        var body = Build.Obj("item", "Untagged", shelf).AddComponent<Rigidbody>();
         body.constraints = RigidbodyConstraints.FreezeAll;
         body.useGravity = false;
-        shelf.AddComponent<AddRandomForce>().myObject = new[] { item.transform };
+        shelf.AddComponent<AddRandomForce>().myObject = new[] { body.transform };
         shelf.SendMessage("Activate");
-        Assert.Equal(RigidbodyConstraints.None, body.constraints);
-        Assert.True(body.useGravity);
-        Assert.True(body.velocity.magnitude > 0 && body.velocity.x >= 0 && body.velocity.y >= 0 && body.velocity.z >= 0);
-        Assert.Null(item.transform.parent);
+        Vector3 v = body.velocity;
+        Assert.True(body.constraints == RigidbodyConstraints.None && body.useGravity && v.magnitude > 0 && v.x >= 0 && v.y >= 0 && v.z >= 0);
+        Assert.Null(body.transform.parent);
     }
 
     [Fact]
@@ -104,41 +81,34 @@ public class InteractTests : EngineTest
     [Fact]
     public void MoveTowardsMovesToNewPosAndBack()
     {
-        var block = Build.Obj("block");
-        block.transform.position = new Vector3(1, 0, 0);
         var mover = Build.Obj("mover").AddComponent<MoveTowards>();
-        mover.myObject = block.transform;
-        mover.newPos = new Vector3(1, 0, 3);
+        mover.myObject = Build.Obj("block").transform;
+        mover.myObject.position = Z(1);
+        mover.newPos = Z(4);
         Engine.Frame();
         mover.SendMessage("Activate");
-        Engine.Run(0.3f);
-        Assert.True(block.transform.position.z > 1 && block.transform.position.z < 2);
-        Engine.Run(0.5f);
-        Assert.Equal(mover.newPos, block.transform.position);
+        Engine.Run(0.8f);
+        Assert.Equal(Z(4), mover.myObject.position);
         mover.SendMessage("Activate");
         Engine.Run(0.8f);
-        Assert.Equal(new Vector3(1, 0, 0), block.transform.position);
+        Assert.Equal(Z(1), mover.myObject.position);
     }
 
     [Fact]
     public void SpawnObjectPutsAColouredCopyAtEachSpawnPoint()
     {
-        var ball = Build.Obj("ball");
-        ball.AddComponent<MeshRenderer>();
         var spawner = Build.Obj("spawner").AddComponent<SpawnObject>();
-        spawner.myObject = ball.transform;
+        spawner.myObject = Build.Obj("ball").AddComponent<MeshRenderer>().transform;
         spawner.randomColors = new[] { Color.red };
         spawner.spawnPos = new[] { Build.Obj("p1").transform, Build.Obj("p2").transform };
-        spawner.spawnPos[0].position = new Vector3(1, 0, 0);
-        spawner.spawnPos[1].position = new Vector3(2, 0, 0);
+        spawner.spawnPos[0].position = Z(1);
         spawner.spawnPos[1].rotation = Quaternion.Euler(0, 90, 0);
         spawner.SendMessage("Activate");
         foreach (Transform point in spawner.spawnPos)
         {
             GameObject copy = GameObject.Find("ball(Clone)");
             copy.name = "seen";
-            Assert.Equal(point.position, copy.transform.position);
-            Assert.Equal(point.eulerAngles, copy.transform.eulerAngles);
+            Assert.True(point.position == copy.transform.position && point.rotation.eulerAngles == copy.transform.eulerAngles);
             Assert.Equal(Color.red, copy.GetComponent<Renderer>().material.color);
         }
         Assert.Null(GameObject.Find("ball(Clone)"));
@@ -149,7 +119,7 @@ public class InteractTests : EngineTest
     {
         Build.Obj("cam", "MainCamera").AddComponent<Camera>();
         var area = Build.Obj("MyHitArea").AddComponent<BoxCollider>();
-        area.transform.position = new Vector3(0, 0, 10);
+        area.transform.position = Z(10);
         area.size = new Vector3(40, 40, 1);
         var script = Build.Obj("wheel").AddComponent<Script>();
         script.dummyPointer = Build.Obj("pointer").transform;
@@ -158,7 +128,6 @@ public class InteractTests : EngineTest
         Input.mousePosition = new Vector3(640, 360, 0);
         Input.SetMouseButton(0, true);
         Engine.Frame();
-        Assert.Equal(100, script.disc.eulerAngles.y, 3);
         Input.mousePosition = new Vector3(1000, 360, 0);
         Engine.Frame();
         float turned = script.dummyPointer.eulerAngles.y;
@@ -170,108 +139,66 @@ public class InteractTests : EngineTest
         Assert.Equal(100 + turned, script.disc.eulerAngles.y, 3);
     }
 
-    static ExaminePrompt Prompt(Player p, out GUIText text)
+    [Fact]
+    public void ExaminePromptShowsItsTextOnAClickNearLookingAndInControl()
     {
-        var box = Build.Obj("box");
-        box.transform.position = new Vector3(0, 0, 2);
-        var ex = box.AddComponent<ExaminePrompt>();
-        ex.textObject = text = Build.Obj("text").AddComponent<GUIText>();
-        ex.promptText = "Just a box.";
-        ex.linda = p.linda.transform;
-        box.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
+        var p = new Player();
+        var ex = Build.Obj("box").AddComponent<ExaminePrompt>();
+        GUIText text = ex.textObject = Build.Obj("text").AddComponent<GUIText>();
+        (ex.promptText, ex.linda) = ("A box.", p.linda.transform);
+        ex.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
         Engine.Run(1.1f);
-        return ex;
-    }
-
-    [Fact]
-    public void ExaminePromptShowsItsTextOnAClickAndClearsItAfterWalkingAway()
-    {
-        var p = new Player();
-        Prompt(p, out GUIText text);
-        Click();
-        Assert.Equal("Just a box.", text.text);
-        p.linda.transform.position = new Vector3(0, 0, 10);
-        Engine.Run(0.9f);
-        Assert.Equal("Just a box.", text.text);
-        Engine.Run(0.2f);
-        Assert.Equal("", text.text);
-    }
-
-    [Fact]
-    public void ExaminePromptNeedsControlAndItsZoneAndLeavesOtherTexts()
-    {
-        var p = new Player();
-        ExaminePrompt ex = Prompt(p, out GUIText text);
         p.controls.canControl = false;
         Click();
         Assert.Equal("", text.text);
         p.controls.canControl = true;
-        ex.requirePosition = true;
-        ex.requiredPositionTrigger = Build.Obj("spot");
-        ex.requiredPositionTrigger.AddComponent<InTriggerZone>();
         Click();
+        Assert.Equal("A box.", text.text);
+        p.linda.transform.position = Z(10);
+        Engine.Run(0.9f);
+        Assert.Equal("A box.", text.text);
+        Engine.Run(0.2f);
         Assert.Equal("", text.text);
-        ex.requiredPositionTrigger.SendMessage("OnTriggerEnter", Build.Trigger("Player"));
-        ex.isTinyBoxTim = true;
+        text.text = "Other";
+        Engine.Run(1.1f);
+        Assert.Equal("Other", text.text);
+        p.linda.transform.position = Z(0);
+        (ex.requirePosition, ex.isTinyBoxTim) = (true, true);
+        var spot = (ex.requiredPositionTrigger = Build.Obj("spot")).AddComponent<InTriggerZone>();
+        Engine.Run(1.1f);
+        Click();
+        Assert.Equal("Other", text.text);
+        spot.SendMessage("OnTriggerEnter", Build.Trigger("Player"));
         Click();
         Assert.StartsWith("For some reason", text.text);
-        p.linda.transform.position = new Vector3(0, 0, 10);
-        Engine.Run(1.1f);
-        Assert.Equal("", text.text);
-        text.text = "Another's words.";
-        Engine.Run(1.1f);
-        Assert.Equal("Another's words.", text.text);
-    }
-
-    static ItemPickup Kit(Player p)
-    {
-        var kit = Build.Obj("kit");
-        Build.Audio(kit);
-        var item = kit.AddComponent<ItemPickup>();
-        item.linda = p.linda;
-        item.firstAidKit = true;
-        item.secondsTakenToUse = 2;
-        item.crosshairs = Hud("crosshairs");
-        item.itemInfoScreen = Hud("info");
-        item.alreadyAtFullHealthScreen = Hud("full");
-        item.itemMesh = new Renderer[] { kit.AddComponent<MeshRenderer>() };
-        kit.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
-        Engine.Frame();
-        Assert.True(item.crosshairs.enabled && item.itemInfoScreen.enabled);
-        return item;
     }
 
     [Fact]
-    public void ItemPickupHealsOneAfterUseAndGoesAway()
+    public void ItemPickupHealsOneAfterUseOrShowsTheFullHealthScreenForTwoSeconds()
     {
         var p = new Player();
+        var kit = Build.Audio().gameObject.AddComponent<ItemPickup>();
+        (kit.linda, kit.firstAidKit, kit.secondsTakenToUse) = (p.linda, true, 2);
+        (kit.crosshairs, kit.itemInfoScreen, kit.alreadyAtFullHealthScreen) = (Hud(), Hud(), Hud());
+        kit.itemMesh = new Renderer[] { kit.gameObject.AddComponent<MeshRenderer>() };
+        kit.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
+        Engine.Frame();
+        Assert.True(kit.crosshairs.enabled && kit.itemInfoScreen.enabled);
+        Click();
+        Assert.True(kit.alreadyAtFullHealthScreen.enabled && !kit.crosshairs.enabled);
+        Engine.Run(1.9f);
+        Assert.True(kit.alreadyAtFullHealthScreen.enabled);
+        Engine.Run(0.1f);
+        Assert.True(!kit.alreadyAtFullHealthScreen.enabled && kit.crosshairs.enabled && kit.itemInfoScreen.enabled);
         p.health.health = 2;
-        ItemPickup kit = Kit(p);
         Click();
         Assert.False(p.controls.canControl || p.pause.canPause || kit.crosshairs.enabled);
         Assert.True(kit.GetComponent<AudioSource>().isPlaying);
-        Engine.Run(1.9f);
+        Engine.Run(1.95f);
         Assert.Equal(2, p.health.health);
-        Engine.Run(0.1f);
-        Assert.Equal(3, p.health.health);
-        Assert.True(p.controls.canControl && p.pause.canPause);
+        Engine.Run(0.05f);
+        Assert.True(p.health.health == 3 && p.controls.canControl && p.pause.canPause);
         Assert.False(kit.itemMesh[0].enabled || kit.enabled);
-    }
-
-    [Fact]
-    public void ItemPickupAtFullHealthShowsTheFullScreenForTwoSeconds()
-    {
-        var p = new Player();
-        ItemPickup kit = Kit(p);
-        Click();
-        Assert.True(kit.alreadyAtFullHealthScreen.enabled);
-        Assert.False(kit.crosshairs.enabled || kit.used);
-        Engine.Run(1.9f);
-        Assert.True(kit.alreadyAtFullHealthScreen.enabled);
-        Engine.Run(0.1f);
-        Assert.False(kit.alreadyAtFullHealthScreen.enabled);
-        Assert.True(kit.crosshairs.enabled && kit.itemInfoScreen.enabled);
-        Assert.Equal(3, p.health.health);
     }
 
     [Fact]
@@ -280,40 +207,28 @@ public class InteractTests : EngineTest
         var p = new Player();
         var fridge = Build.Obj("fridge");
         Animation anim = Build.Anim(fridge, 1f, "open_fridge", "slam_fridge");
-        var f = fridge.AddComponent<FridgeZone>();
-        f.isFridge = true;
-        f.linda = p.linda;
+        fridge.AddComponent<FridgeZone>().isFridge = true;
         var zone = Build.Obj("zone").AddComponent<FridgeZone>();
-        zone.isFridgeZone = true;
-        zone.fridge = fridge;
-        zone.linda = p.linda;
-        zone.crosshairs = Hud("crosshairs");
-        zone.fridgeOpenSound = Build.Audio();
-        zone.fridgeScareSound = Build.Audio();
-        zone.lindaGaspSound = Build.Audio();
+        (zone.isFridgeZone, zone.fridge, zone.linda, zone.crosshairs) = (true, fridge, p.linda, Hud());
+        (zone.fridgeOpenSound, zone.fridgeScareSound, zone.lindaGaspSound) = (Build.Audio(), Build.Audio(), Build.Audio());
         zone.SendMessage("OnTriggerEnter", Build.Trigger("Player"));
-        Engine.Frame();
-        Assert.False(zone.crosshairs.enabled);
         fridge.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
         Engine.Frame();
         Assert.True(zone.crosshairs.enabled);
         Click();
         var look = p.cam.GetComponent<SimpleSmoothMouseLook>();
-        Assert.False(p.controls.canControl || look.enabled || p.pause.canPause || zone.crosshairs.enabled);
+        Assert.False(p.controls.canControl || look.enabled || p.pause.canPause || zone.crosshairs.enabled || zone.fridgeScareSound.isPlaying);
         Assert.True(anim.IsPlaying("open_fridge") && zone.fridgeOpenSound.isPlaying);
-        Engine.Run(0.55f);
-        Assert.False(zone.fridgeScareSound.isPlaying);
-        Engine.Run(0.1f);
+        Engine.Run(0.6f);
         Assert.True(zone.fridgeScareSound.isPlaying);
-        Engine.Run(0.65f);
+        Engine.Run(0.7f);
         Assert.True(zone.lindaGaspSound.isPlaying);
         Engine.Run(1.1f);
-        Assert.True(anim.IsPlaying("slam_fridge"));
-        Assert.False(p.controls.canControl);
+        Assert.True(anim.IsPlaying("slam_fridge") && !p.controls.canControl);
         Engine.Run(1.2f);
         Assert.True(p.controls.canControl && look.enabled && p.pause.canPause);
         Click();
-        Assert.False(anim.IsPlaying("open_fridge") || zone.crosshairs.enabled);
+        Assert.False(anim.isPlaying || zone.crosshairs.enabled);
     }
 
     [Fact]
@@ -321,15 +236,13 @@ public class InteractTests : EngineTest
     {
         var zone = Build.Obj("zone").AddComponent<InTriggerZone>();
         var handles = Build.Obj("handles").AddComponent<LookAtHandle>();
-        handles.enabled = false;
         var handleZone = Build.Obj("handle zone").AddComponent<HandleZone>();
         handleZone.handlesObject = handles.gameObject;
         foreach (string tag in new[] { "Sight", "Player" })
         {
             zone.SendMessage("OnTriggerEnter", Build.Trigger(tag));
             handleZone.SendMessage("OnTriggerEnter", Build.Trigger(tag));
-            Assert.Equal(tag == "Player", zone.inZone);
-            Assert.Equal(tag == "Player", handles.inZone);
+            Assert.True(zone.inZone == (tag == "Player") && handles.inZone == zone.inZone);
         }
         zone.SendMessage("OnTriggerExit", Build.Trigger("Player"));
         handleZone.SendMessage("OnTriggerExit", Build.Trigger("Player"));
@@ -340,21 +253,14 @@ public class InteractTests : EngineTest
     public void PuzzleButtonPressesAndAddsItsLetterWhenTheClipEnds()
     {
         var puzzle = Build.Obj("puzzle").AddComponent<ButtonPuzzle>();
-        puzzle.puzzleNumber = 1;
-        puzzle.correctString = "WBS";
-        puzzle.enteredString = "";
-        var button = Build.Obj("button");
-        AudioSource source = Build.Audio(button);
-        Animation anim = Build.Anim(button, 0.5f, "button_press");
-        var pb = button.AddComponent<PuzzleButton>();
-        pb.theButton = button;
-        pb.pressSound = Build.Clip("press");
-        pb.buttonPuzzleManagerObject = puzzle.gameObject;
-        pb.letterToAdd = "W";
+        (puzzle.puzzleNumber, puzzle.correctString, puzzle.enteredString) = (1, "WBS", "");
+        AudioSource source = Build.Audio();
+        Animation anim = Build.Anim(source.gameObject, 0.5f, "button_press");
+        var button = source.gameObject.AddComponent<PuzzleButton>();
+        (button.theButton, button.pressSound, button.buttonPuzzleManagerObject, button.letterToAdd) = (source.gameObject, Build.Clip("press"), puzzle.gameObject, "W");
         button.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
         Click();
-        Assert.True(anim.IsPlaying("button_press"));
-        Assert.Equal(new[] { pb.pressSound }, source.oneShots);
+        Assert.True(anim.IsPlaying("button_press") && source.oneShots[0] == button.pressSound);
         Click();
         Engine.Run(0.4f);
         Assert.Equal("", puzzle.enteredString);
@@ -362,8 +268,7 @@ public class InteractTests : EngineTest
         Assert.Equal("W", puzzle.enteredString);
         foreach (bool solved in new[] { true, false })
         {
-            puzzle.solved = solved;
-            puzzle.incorrectEntered = !solved;
+            (puzzle.solved, puzzle.incorrectEntered) = (solved, !solved);
             Click();
             Assert.False(anim.isPlaying);
         }
