@@ -6,6 +6,8 @@ public class InteractTests : EngineTest
     static void Click() { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame(); }
     static GUITexture Hud() { var t = Build.Obj("hud").AddComponent<GUITexture>(); t.enabled = false; return t; }
     static Vector3 Z(float z) => new Vector3(0, 0, z);
+    static void Mouse(float x) => Input.mousePosition = new Vector3(x, 360, 0);
+    static GameObject Cam() { var cam = Build.Obj("cam", "MainCamera"); cam.AddComponent<Camera>(); return cam; }
 
     static Animation Switchable(string tag, float z)
     {
@@ -35,11 +37,9 @@ public class InteractTests : EngineTest
     [Fact]
     public void ActivationScriptTopActivatesAnInteractObjectAlongTheMouseRayAtAnyDistance()
     {
-        var cam = Build.Obj("cam", "MainCamera");
-        cam.AddComponent<Camera>();
-        cam.AddComponent<ActivationScriptTop>();
+        Cam().AddComponent<ActivationScriptTop>();
         Animation target = Switchable("Interact", 500f), other = Switchable("Untagged", 3f);
-        Input.mousePosition = new Vector3(640, 360, 0);
+        Mouse(640);
         Click();
         Assert.False(target.isPlaying || other.isPlaying);
         other.gameObject.SetActive(false);
@@ -52,8 +52,7 @@ public class InteractTests : EngineTest
     {
         var shelf = Build.Obj("shelf");
         var body = Build.Obj("item", "Untagged", shelf).AddComponent<Rigidbody>();
-        body.constraints = RigidbodyConstraints.FreezeAll;
-        body.useGravity = false;
+        (body.constraints, body.useGravity) = (RigidbodyConstraints.FreezeAll, false);
         shelf.AddComponent<AddRandomForce>().myObject = new[] { body.transform };
         shelf.SendMessage("Activate");
         Vector3 v = body.velocity;
@@ -82,9 +81,8 @@ public class InteractTests : EngineTest
     public void MoveTowardsMovesToNewPosAndBack()
     {
         var mover = Build.Obj("mover").AddComponent<MoveTowards>();
-        mover.myObject = Build.Obj("block").transform;
+        (mover.myObject, mover.newPos) = (Build.Obj("block").transform, Z(4));
         mover.myObject.position = Z(1);
-        mover.newPos = Z(4);
         Engine.Frame();
         mover.SendMessage("Activate");
         Engine.Run(0.8f);
@@ -98,8 +96,7 @@ public class InteractTests : EngineTest
     public void SpawnObjectPutsAColouredCopyAtEachSpawnPoint()
     {
         var spawner = Build.Obj("spawner").AddComponent<SpawnObject>();
-        spawner.myObject = Build.Obj("ball").AddComponent<MeshRenderer>().transform;
-        spawner.randomColors = new[] { Color.red };
+        (spawner.myObject, spawner.randomColors) = (Build.Obj("ball").AddComponent<MeshRenderer>().transform, new[] { Color.red });
         spawner.spawnPos = new[] { Build.Obj("p1").transform, Build.Obj("p2").transform };
         spawner.spawnPos[0].position = Z(1);
         spawner.spawnPos[1].rotation = Quaternion.Euler(0, 90, 0);
@@ -117,24 +114,21 @@ public class InteractTests : EngineTest
     [Fact]
     public void ScriptTurnsTheDiscByThePointersChangeWhileHeldOverTheHitArea()
     {
-        Build.Obj("cam", "MainCamera").AddComponent<Camera>();
+        var script = Cam().AddComponent<Script>();
         var area = Build.Obj("MyHitArea").AddComponent<BoxCollider>();
-        area.transform.position = Z(10);
-        area.size = new Vector3(40, 40, 1);
-        var script = Build.Obj("wheel").AddComponent<Script>();
-        script.dummyPointer = Build.Obj("pointer").transform;
-        script.disc = Build.Obj("disc").transform;
+        (area.transform.position, area.size) = (Z(10), new Vector3(40, 40, 1));
+        (script.dummyPointer, script.disc) = (Build.Obj("pointer").transform, Build.Obj("disc").transform);
         script.disc.eulerAngles = new Vector3(0, 100, 0);
-        Input.mousePosition = new Vector3(640, 360, 0);
+        Mouse(640);
         Input.SetMouseButton(0, true);
         Engine.Frame();
-        Input.mousePosition = new Vector3(1000, 360, 0);
+        Mouse(1000);
         Engine.Frame();
         float turned = script.dummyPointer.eulerAngles.y;
         Assert.True(turned > 10);
         Assert.Equal(100 + turned, script.disc.eulerAngles.y, 3);
-        area.gameObject.name = "elsewhere";
-        Input.mousePosition = new Vector3(640, 360, 0);
+        area.name = "elsewhere";
+        Mouse(640);
         Engine.Frame();
         Assert.Equal(100 + turned, script.disc.eulerAngles.y, 3);
     }
@@ -238,15 +232,13 @@ public class InteractTests : EngineTest
         var handles = Build.Obj("handles").AddComponent<LookAtHandle>();
         var handleZone = Build.Obj("handle zone").AddComponent<HandleZone>();
         handleZone.handlesObject = handles.gameObject;
-        foreach (string tag in new[] { "Sight", "Player" })
-        {
-            zone.SendMessage("OnTriggerEnter", Build.Trigger(tag));
-            handleZone.SendMessage("OnTriggerEnter", Build.Trigger(tag));
-            Assert.True(zone.inZone == (tag == "Player") && handles.inZone == zone.inZone);
-        }
-        zone.SendMessage("OnTriggerExit", Build.Trigger("Player"));
-        handleZone.SendMessage("OnTriggerExit", Build.Trigger("Player"));
-        Assert.False(zone.inZone || handles.inZone);
+        foreach (string message in new[] { "OnTriggerEnter", "OnTriggerExit" })
+            foreach (string tag in new[] { "Sight", "Player" })
+            {
+                zone.SendMessage(message, Build.Trigger(tag));
+                handleZone.SendMessage(message, Build.Trigger(tag));
+                Assert.True(zone.inZone == handles.inZone && zone.inZone == ((message == "OnTriggerEnter") == (tag == "Player")));
+            }
     }
 
     [Fact]

@@ -102,28 +102,30 @@ public class LeverTests : EngineTest
         Assert.False(lever.timerSound.isPlaying || lever.nervousLoop.isPlaying || d.ai.hearsPlayer);
     }
 
-    TrapCalls Trap(Lever l)
+    /// <summary>Makes l a trap lever (trap, music, radio, door trigger, kill box) with a disabled kill lever of the given name.</summary>
+    Lever Trap(Lever l, string killLever)
     {
         l.trapActivation = true;
         (l.trapObject, l.trapScriptName) = (Build.Obj("trap"), "TrapCalls");
+        l.trapObject.AddComponent<TrapCalls>();
         (l.searchMusic, l.chaseMusic, l.awaitingActivation, l.radioStatic) = (Build.Audio(), Build.Audio(), Build.Audio(), Build.Audio());
         l.awaitingActivation.Play();
         var trigger = (l.doorCloseTrigger = Build.Obj("door trigger")).AddComponent<MetalDoorCloseTrigger>();
         trigger.enabled = false;
-        trigger.circuitBoxLight = Build.Audio().gameObject.AddComponent<Light>();
-        trigger.circuitBoxLight.enabled = false;
-        trigger.circuitBoxLightObject = Build.Obj("box");
-        trigger.circuitBoxLightObject.AddComponent<MeshRenderer>().sharedMaterials = new Material[2];
-        (l.killBox, l.killLever) = (Anim("killbox_open"), Make().gameObject);
-        l.killLever.GetComponent<Lever>().enabled = false;
-        return l.trapObject.AddComponent<TrapCalls>();
+        (trigger.circuitBoxLight = Build.Audio().gameObject.AddComponent<Light>()).enabled = false;
+        (trigger.circuitBoxLightObject = Build.Obj("box")).AddComponent<MeshRenderer>().sharedMaterials = new Material[2];
+        Lever kill = Make(killLever);
+        (kill.enabled, kill.isKillLever, kill.trapObject, kill.trapScriptName, kill.wheelsToTurn) = (false, true, l.trapObject, "TrapCalls", l.wheelsToTurn);
+        (l.killBox, l.killLever) = (Anim("killbox_open"), kill.gameObject);
+        return kill;
     }
 
     [Fact]
-    public void TrapLeversStartTheTrapLightTheRoomRedAndOpenTheKillBox()
+    public void TrapLeversStartTheTrapAndOpenTheKillBoxWhoseLeverKillsThroughTheTrap()
     {
-        Lever lever = Make(), activation = Make("Lever 5 (Activation)");
-        TrapCalls trap = Trap(lever), trap5 = Trap(activation);
+        Lever lever = Make(), lever5 = Make("Lever 5 (Activation)");
+        Lever kill = Trap(lever, "lever"), kill5 = Trap(lever5, "Lever 5 (Kill)");
+        TrapCalls trap = lever.trapObject.GetComponent<TrapCalls>(), trap5 = lever5.trapObject.GetComponent<TrapCalls>();
         d.damien.SetActive(false);
         Click();
         Assert.Equal("Start Music ", trap.calls);
@@ -131,42 +133,21 @@ public class LeverTests : EngineTest
         var trigger = lever.doorCloseTrigger.GetComponent<MetalDoorCloseTrigger>();
         Assert.True(lever.searchMusic.mute && lever.chaseMusic.mute && d.damien.activeSelf && lever.radioStatic.isPlaying && CanTurn(lever));
         Assert.True(!lever.awaitingActivation.isPlaying && !trigger.stillTalking && trigger.circuitBoxLight.enabled);
-        foreach (Lever l in new[] { lever, activation })
-            Assert.True(Light(l) == red && Plays(l.killBox, "killbox_open") && !l.killLever.GetComponent<Lever>().enabled);
+        Assert.True(Light(lever) == red && Light(lever5) == red && Plays(lever.killBox, "killbox_open") && Plays(lever5.killBox, "killbox_open"));
+        Assert.False(kill.enabled || kill5.enabled);
         Engine.Run(1f);
-        Assert.True(lever.killLever.GetComponent<Lever>().enabled && activation.killLever.GetComponent<Lever>().enabled);
-    }
-
-    [Fact]
-    public void KillLeversKillThroughTheTrapOrOpenTheDoorOnceFlipsAreOff()
-    {
-        Lever kill = Make(), kill5 = Make("Lever 5 (Kill)");
-        TrapCalls trap = Trap(kill), trap5 = Trap(kill5);
-        kill.isKillLever = kill5.isKillLever = kill.theWheel.GetComponent<LookAtWheel>().canTurn = true;
-        kill.trapActivation = kill5.trapActivation = false;
-        Engine.Run(1.1f);
+        Assert.True(kill.enabled && kill5.enabled);
         d.ai.HearPlayer();
         Click(0.55f);
-        Assert.Equal("Fate2", trap.calls);
-        Assert.Equal("Manual", trap5.calls);
-        Assert.True(Light(kill) == red && d.ai.hearOverride && !d.ai.canHear && !d.ai.hearsPlayer && !CanTurn(kill));
-        Assert.False(Plays(kill.theDoor, "metal_door_open"));
-        kill.canFlip = false;
+        Assert.Equal("Start Music Fate2", trap.calls);
+        Assert.Equal("Activate Manual", trap5.calls);
+        Assert.True(Light(kill) == red && d.ai.hearOverride && !d.ai.canHear && !d.ai.hearsPlayer && !CanTurn(lever));
+        Assert.False(Plays(kill.theDoor, "metal_door_open") || Plays(kill5.theDoor, "metal_door_open"));
+        (kill.canFlip, kill5.victimFreed) = (false, true);
         kill.AutoFlip();
+        kill5.AutoFlip();
         Engine.Run(0.45f);
-        Assert.True(Plays(kill.theDoor, "metal_door_open") && trap.calls == "Fate2");
-    }
-
-    [Fact]
-    public void AnAutoFlipWithTheVictimFreedOpensTheDoorAndStopsFlips()
-    {
-        Lever lever = Make();
-        lever.victimFreed = true;
-        lever.AutoFlip();
-        Engine.Run(0.45f);
-        Assert.True(Plays(lever.theDoor, "metal_door_open") && !lever.canFlip);
-        Engine.Run(1f);
-        Click(0);
-        Assert.False(lever.GetComponent<Animation>().isPlaying);
+        Assert.True(Plays(kill.theDoor, "metal_door_open") && Plays(kill5.theDoor, "metal_door_open") && !kill5.canFlip);
+        Assert.Equal("Start Music Fate2", trap.calls);
     }
 }

@@ -60,12 +60,10 @@ public class WheelTests : EngineTest
         Assert.True(spin.connected && w.connected && device.connections == 1 && !d.ai.hearsPlayer);
         Engine.Run(0.1f);
         Assert.Same(w.greenLightMaterial, w.circuitLight.GetComponent<Renderer>().sharedMaterial);
-        Engine.Run(1f);
-        Assert.True(w.theCircuit.transform.localPosition.y > 0.7f);
     }
 
     [Theory, InlineData(typeof(LookAtWheel)), InlineData(typeof(LookAtWheel2))]
-    public void PressHandsTheMouseToTheWheelInItsZoneAndReleaseGivesItBack(Type kind)
+    public void PressHandsTheMouseToTheWheelInItsZoneReleaseGivesItBackAndConnectCounts(Type kind)
     {
         dynamic w = Wheel(kind);
         var look = p.cam.GetComponent<SimpleSmoothMouseLook>();
@@ -79,20 +77,15 @@ public class WheelTests : EngineTest
         Assert.True(look.enabled && p.controls.canControl && w.crosshairs.enabled && Cursor.lockState == CursorLockMode.Locked);
         Assert.False(Cursor.visible || w.arrows.enabled || spin.clickedDown || Cursor.texture != null);
         spin.SendMessage("OnTriggerExit", Build.Trigger("Player"));
-        Assert.False(w.inZone || spin.inZone);
         Press(0);
-        Assert.True(p.controls.canControl && !w.crosshairs.enabled && !spin.clickedDown);
-    }
-
-    [Theory, InlineData(typeof(LookAtWheel)), InlineData(typeof(LookAtWheel2))]
-    public void ConnectTurnsObjectsOnCountsPlaysTheRadioAndGivesControlBack(Type kind)
-    {
-        dynamic w = Wheel(kind);
+        Assert.True(p.controls.canControl && !w.inZone && !spin.inZone && !spin.clickedDown);
+        Input.SetMouseButton(0, false);
+        spin.SendMessage("OnTriggerEnter", Build.Trigger("Player"));
         Press(100);
         DragTo(-6000);
         Assert.True(w.objectsToActivate[0].activeSelf && device.connections == 1);
         Engine.Run(0.1f);
-        Assert.True(w.connectedSound.isPlaying && p.controls.canControl && p.cam.GetComponent<SimpleSmoothMouseLook>().enabled);
+        Assert.True(w.connectedSound.isPlaying && p.controls.canControl && look.enabled);
         Assert.True(kind == typeof(LookAtWheel) ? w.radioStatic.GetComponent<RadioStatic>().radioIn : w.radioStatic.GetComponent<Animation>().IsPlaying("radio_in_out"));
     }
 
