@@ -80,6 +80,7 @@ public class WheelTests : EngineTest
         Press(0);
         Assert.True(p.controls.canControl && !w.inZone && !spin.inZone && !spin.clickedDown);
         Input.SetMouseButton(0, false);
+        Engine.Frame();
         spin.SendMessage("OnTriggerEnter", Build.Trigger("Player"));
         Press(100);
         DragTo(-6000);
