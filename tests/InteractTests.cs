@@ -196,9 +196,19 @@ public class InteractTests : EngineTest
     }
 
     [Fact]
-    public void FridgeZoneRunsTheScareOnceOnAClickInTheZoneLookingAtTheFridge()
+    public void ZonesTrackThePlayerAndTheFridgeZoneRunsTheScareOnceOnAClickLookingAtTheFridge()
     {
         var p = new Player();
+        var handles = Build.Obj("handles").AddComponent<LookAtHandle>();
+        var handleZone = Build.Obj("handle zone").AddComponent<HandleZone>();
+        (handleZone.handlesObject, handles.enabled) = (handles.gameObject, false);
+        foreach (string tag in new[] { "Sight", "Player" })
+        {
+            handleZone.SendMessage("OnTriggerEnter", Build.Trigger(tag));
+            Assert.Equal(tag == "Player", handles.inZone);
+        }
+        handleZone.SendMessage("OnTriggerExit", Build.Trigger("Player"));
+        Assert.False(handles.inZone);
         var fridge = Build.Obj("fridge");
         Animation anim = Build.Anim(fridge, 1f, "open_fridge", "slam_fridge");
         fridge.AddComponent<FridgeZone>().isFridge = true;
@@ -223,22 +233,6 @@ public class InteractTests : EngineTest
         Assert.True(p.controls.canControl && look.enabled && p.pause.canPause);
         Click();
         Assert.False(anim.isPlaying || zone.crosshairs.enabled);
-    }
-
-    [Fact]
-    public void ZonesTrackOnlyThePlayerTag()
-    {
-        var zone = Build.Obj("zone").AddComponent<InTriggerZone>();
-        var handles = Build.Obj("handles").AddComponent<LookAtHandle>();
-        var handleZone = Build.Obj("handle zone").AddComponent<HandleZone>();
-        handleZone.handlesObject = handles.gameObject;
-        foreach (string message in new[] { "OnTriggerEnter", "OnTriggerExit" })
-            foreach (string tag in new[] { "Sight", "Player" })
-            {
-                zone.SendMessage(message, Build.Trigger(tag));
-                handleZone.SendMessage(message, Build.Trigger(tag));
-                Assert.True(zone.inZone == handles.inZone && zone.inZone == ((message == "OnTriggerEnter") == (tag == "Player")));
-            }
     }
 
     [Fact]

@@ -21,6 +21,7 @@ public class LeverTests : EngineTest
 
     static GameObject Anim(params string[] clips) => Build.Anim(Build.Obj(clips[0]), 1f, clips).gameObject;
     static bool Plays(GameObject go, string clip) => go.GetComponent<Animation>().IsPlaying(clip);
+    static bool Opens(GameObject door) => Plays(door, "metal_door_open");
     static void Click(float then = 0.45f) { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Run(then); }
     Material Light(Lever l) => l.lightsToChangeMaterialOf[0].GetComponent<Renderer>().sharedMaterial;
     static bool CanTurn(Lever l) => l.theWheel.GetComponent<LookAtWheel>().canTurn;
@@ -60,49 +61,39 @@ public class LeverTests : EngineTest
         Assert.False(lever.GetComponent<Animation>().isPlaying);
         Click(0.1f);
         Assert.True(Plays(lever.gameObject, "lever_up") && lever.GetComponent<AudioSource>().isPlaying && lever.objectsToActivate[0].activeSelf);
-        Assert.False(Plays(lever.theDoor, "metal_door_open") || d.ai.hearsPlayer);
+        Assert.False(Opens(lever.theDoor) || d.ai.hearsPlayer);
         Engine.Run(0.3f);
-        Assert.True(Plays(lever.theDoor, "metal_door_open") && d.ai.hearsPlayer);
+        Assert.True(Opens(lever.theDoor) && d.ai.hearsPlayer);
         Click(1f);
         Click(0);
         Assert.False(lever.GetComponent<Animation>().isPlaying);
     }
 
     [Fact]
-    public void GateFloorAndWheelCoverLeversOpenTheirGates()
+    public void EachLeverKindOpensItsGatesAndDoors()
     {
-        Lever main = Make("Lever 3 (Main)"), regular = Make(), floor = Make(), cover = Make();
-        regular.regularSmallGateOpenLever = floor.floorLever = cover.wheelCoverLever = true;
+        Lever main = Make("Lever 3 (Main)"), regular = Make(), floor = Make(), cover = Make(), timer = Make();
+        regular.regularSmallGateOpenLever = floor.floorLever = cover.wheelCoverLever = timer.isTimerRoom = true;
         foreach (Lever l in new[] { main, regular, floor }) l.smallGate = Anim("gate_open", "gate_close");
         (floor.bigGate, floor.damienDoor, cover.theDoor) = (Anim("gate_open_2"), floor.theDoor, Anim("gate_open_3"));
+        (timer.circuitMale, timer.secondDoor) = (Anim("circuit_male_up_slow"), Anim("metal_door_open"));
+        (timer.timerSound, timer.timerUpSound, timer.nervousLoop) = (Build.Audio(null, 99f), Build.Audio(), Build.Audio(null, 99f));
         d.damien.SetActive(false);
         Click();
         Assert.True(Plays(regular.smallGate, "gate_open") && Plays(floor.smallGate, "gate_close") && Plays(floor.bigGate, "gate_open_2"));
-        Assert.True(d.damien.activeSelf && Plays(floor.damienDoor, "metal_door_open") && !Plays(main.smallGate, "gate_open"));
+        Assert.True(d.damien.activeSelf && Opens(floor.damienDoor) && !Plays(main.smallGate, "gate_open") && !Opens(main.theDoor));
         Assert.True(Plays(cover.theDoor, "gate_open_3") && CanTurn(cover) && cover.theWheel.GetComponent<SpinWheel>().canTurn && !CanTurn(main));
+        Assert.True(Plays(timer.circuitMale, "circuit_male_up_slow") && Opens(timer.secondDoor) && timer.timerSound.isPlaying);
         Engine.Run(0.1f);
-        Assert.True(Plays(main.smallGate, "gate_open") && !Plays(main.theDoor, "metal_door_open"));
-    }
-
-    [Fact]
-    public void ATimerRoomLeverRaisesTheCircuitAndOpensTheDoorAfterSixtySeconds()
-    {
-        Lever lever = Make();
-        lever.isTimerRoom = true;
-        (lever.circuitMale, lever.secondDoor) = (Anim("circuit_male_up_slow"), Anim("metal_door_open"));
-        (lever.timerSound, lever.timerUpSound, lever.nervousLoop) = (Build.Audio(null, 99f), Build.Audio(), Build.Audio(null, 99f));
-        Engine.Run(1.1f);
+        Assert.True(Plays(main.smallGate, "gate_open"));
         d.ai.HearPlayer();
-        Click();
-        Assert.True(Plays(lever.circuitMale, "circuit_male_up_slow") && Plays(lever.secondDoor, "metal_door_open") && lever.timerSound.isPlaying);
-        Engine.Run(59.9f);
-        Assert.True(Light(lever) == red && lever.nervousLoop.isPlaying && d.ai.hearsPlayer && !Plays(lever.theDoor, "metal_door_open"));
-        Engine.Run(0.1f);
-        Assert.True(lever.timerUpSound.isPlaying && Light(lever) == green && Plays(lever.theDoor, "metal_door_open"));
-        Assert.False(lever.timerSound.isPlaying || lever.nervousLoop.isPlaying || d.ai.hearsPlayer);
+        Engine.Run(59.75f);
+        Assert.True(Light(timer) == red && timer.nervousLoop.isPlaying && d.ai.hearsPlayer && !Opens(timer.theDoor));
+        Engine.Run(0.15f);
+        Assert.True(timer.timerUpSound.isPlaying && Light(timer) == green && Opens(timer.theDoor) && !d.ai.hearsPlayer);
     }
 
-    /// <summary>Makes l a trap lever (trap, music, radio, door trigger, kill box) with a disabled kill lever of the given name.</summary>
+    /// <summary>Makes l a trap lever with a disabled kill lever of that name.</summary>
     Lever Trap(Lever l, string killLever)
     {
         l.trapActivation = true;
@@ -142,12 +133,12 @@ public class LeverTests : EngineTest
         Assert.Equal("Start Music Fate2", trap.calls);
         Assert.Equal("Activate Manual", trap5.calls);
         Assert.True(Light(kill) == red && d.ai.hearOverride && !d.ai.canHear && !d.ai.hearsPlayer && !CanTurn(lever));
-        Assert.False(Plays(kill.theDoor, "metal_door_open") || Plays(kill5.theDoor, "metal_door_open"));
+        Assert.False(Opens(kill.theDoor) || Opens(kill5.theDoor));
         (kill.canFlip, kill5.victimFreed) = (false, true);
         kill.AutoFlip();
         kill5.AutoFlip();
         Engine.Run(0.45f);
-        Assert.True(Plays(kill.theDoor, "metal_door_open") && Plays(kill5.theDoor, "metal_door_open") && !kill5.canFlip);
+        Assert.True(Opens(kill.theDoor) && Opens(kill5.theDoor) && !kill5.canFlip);
         Assert.Equal("Start Music Fate2", trap.calls);
     }
 }

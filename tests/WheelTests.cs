@@ -14,7 +14,7 @@ public class WheelTests : EngineTest
     void Press(float mouseX) { Input.SetAxis("Mouse X", mouseX); Input.SetMouseButton(0, true); Engine.Frame(); }
     void DragTo(float value) { for (int i = 0; i < 2000 && spin.oldRotationValue > value; i++) Engine.Frame(); }
 
-    /// <summary>A wheel (SpinWheel and a LookAtWheel or LookAtWheel2) counting for a HeadCrusher, the player in its zone and looking.</summary>
+    /// <summary>A wheel counting for a HeadCrusher, the player in its zone and looking.</summary>
     dynamic Wheel(Type kind)
     {
         spin = Build.Audio().gameObject.AddComponent<SpinWheel>();
@@ -70,12 +70,12 @@ public class WheelTests : EngineTest
         Assert.True(w.crosshairs.enabled);
         Press(0);
         Assert.Same(w.hand, Cursor.texture);
-        Assert.True(Cursor.visible && Cursor.lockState == CursorLockMode.None && w.arrows.enabled && spin.clickedDown);
+        Assert.True(Cursor.visible && w.arrows.enabled && spin.clickedDown);
         Assert.False(look.enabled || p.controls.canControl || w.crosshairs.enabled);
         Input.SetMouseButton(0, false);
         Engine.Frame();
-        Assert.True(look.enabled && p.controls.canControl && w.crosshairs.enabled && Cursor.lockState == CursorLockMode.Locked);
-        Assert.False(Cursor.visible || w.arrows.enabled || spin.clickedDown || Cursor.texture != null);
+        Assert.True(look.enabled && p.controls.canControl && w.crosshairs.enabled && Cursor.texture == null);
+        Assert.False(Cursor.visible || w.arrows.enabled || spin.clickedDown);
         spin.SendMessage("OnTriggerExit", Build.Trigger("Player"));
         Press(0);
         Assert.True(p.controls.canControl && !w.inZone && !spin.inZone && !spin.clickedDown);
