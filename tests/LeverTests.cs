@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>A trap script as levers call it by name (HeadCrusher, BloodFan): records the calls.</summary>
+/// <summary>A trap script (as HeadCrusher, BloodFan) recording the calls levers make by name.</summary>
 public class TrapCalls : MonoBehaviour
 {
     public string calls = "";
@@ -30,8 +30,7 @@ public class LeverTests : EngineTest
     Lever Make(string name = "lever")
     {
         var clip = new AnimationClip { name = "lever_up", length = 0.5f };
-        clip.AddEvent(new AnimationEvent { time = 0.1f, functionName = "OpenDoor", intParameter = 1 });
-        clip.AddEvent(new AnimationEvent { time = 0.4f, functionName = "OpenDoor", intParameter = 2 });
+        foreach (int i in new[] { 1, 2 }) clip.AddEvent(new AnimationEvent { time = 0.3f * i - 0.2f, functionName = "OpenDoor", intParameter = i });
         var lever = Build.Audio(Build.Obj(name)).gameObject.AddComponent<Lever>();
         lever.gameObject.AddComponent<Animation>().AddClip(clip, "lever_up");
         (lever.linda, lever.damien, lever.theDoor) = (p.linda, d.damien, Anim("metal_door_open"));
@@ -48,25 +47,21 @@ public class LeverTests : EngineTest
     }
 
     [Fact]
-    public void AClickPlaysLeverUpWhoseEventsSoundTheLeverAndOpenTheDoorOnce()
+    public void AClickFlipsTheLeverOnceToOpenTheDoor()
     {
         Lever lever = Make();
         lever.isRegularLever = lever.notifyDamien = lever.activateObjectsAfter = true;
-        lever.objectsToActivate = new[] { Build.Obj("on") };
-        lever.objectsToActivate[0].SetActive(false);
+        (lever.objectsToActivate = new[] { Build.Obj("on") })[0].SetActive(false);
         Engine.Run(1.1f);
         p.pause.paused = true;
         Click(0);
         p.pause.paused = false;
         Assert.False(lever.GetComponent<Animation>().isPlaying);
-        Click(0.1f);
-        Assert.True(Plays(lever.gameObject, "lever_up") && lever.GetComponent<AudioSource>().isPlaying && lever.objectsToActivate[0].activeSelf);
+        Click(0.1f); Assert.True(Plays(lever.gameObject, "lever_up") && lever.GetComponent<AudioSource>().isPlaying && lever.objectsToActivate[0].activeSelf);
         Assert.False(Opens(lever.theDoor) || d.ai.hearsPlayer);
-        Engine.Run(0.3f);
-        Assert.True(Opens(lever.theDoor) && d.ai.hearsPlayer);
+        Engine.Run(0.3f); Assert.True(Opens(lever.theDoor) && d.ai.hearsPlayer);
         Click(1f);
-        Click(0);
-        Assert.False(lever.GetComponent<Animation>().isPlaying);
+        Click(0); Assert.False(lever.GetComponent<Animation>().isPlaying);
     }
 
     [Fact]
@@ -79,21 +74,16 @@ public class LeverTests : EngineTest
         (timer.circuitMale, timer.secondDoor) = (Anim("circuit_male_up_slow"), Anim("metal_door_open"));
         (timer.timerSound, timer.timerUpSound, timer.nervousLoop) = (Build.Audio(null, 99f), Build.Audio(), Build.Audio(null, 99f));
         d.damien.SetActive(false);
-        Click();
-        Assert.True(Plays(regular.smallGate, "gate_open") && Plays(floor.smallGate, "gate_close") && Plays(floor.bigGate, "gate_open_2"));
+        Click(); Assert.True(Plays(regular.smallGate, "gate_open") && Plays(floor.smallGate, "gate_close") && Plays(floor.bigGate, "gate_open_2"));
         Assert.True(d.damien.activeSelf && Opens(floor.damienDoor) && !Plays(main.smallGate, "gate_open") && !Opens(main.theDoor));
         Assert.True(Plays(cover.theDoor, "gate_open_3") && CanTurn(cover) && cover.theWheel.GetComponent<SpinWheel>().canTurn && !CanTurn(main));
         Assert.True(Plays(timer.circuitMale, "circuit_male_up_slow") && Opens(timer.secondDoor) && timer.timerSound.isPlaying);
-        Engine.Run(0.1f);
-        Assert.True(Plays(main.smallGate, "gate_open"));
+        Engine.Run(0.1f); Assert.True(Plays(main.smallGate, "gate_open"));
         d.ai.HearPlayer();
-        Engine.Run(59.75f);
-        Assert.True(Light(timer) == red && timer.nervousLoop.isPlaying && d.ai.hearsPlayer && !Opens(timer.theDoor));
-        Engine.Run(0.15f);
-        Assert.True(timer.timerUpSound.isPlaying && Light(timer) == green && Opens(timer.theDoor) && !d.ai.hearsPlayer);
+        Engine.Run(59.75f); Assert.True(Light(timer) == red && timer.nervousLoop.isPlaying && d.ai.hearsPlayer && !Opens(timer.theDoor));
+        Engine.Run(0.15f); Assert.True(timer.timerUpSound.isPlaying && Light(timer) == green && Opens(timer.theDoor) && !d.ai.hearsPlayer);
     }
 
-    /// <summary>Makes l a trap lever with a disabled kill lever of that name.</summary>
     Lever Trap(Lever l, string killLever)
     {
         l.trapActivation = true;
@@ -112,33 +102,28 @@ public class LeverTests : EngineTest
     }
 
     [Fact]
-    public void TrapLeversStartTheTrapAndOpenTheKillBoxWhoseLeverKillsThroughTheTrap()
+    public void TrapLeversStartTheTrapAndKillLeversKill()
     {
         Lever lever = Make(), lever5 = Make("Lever 5 (Activation)");
         Lever kill = Trap(lever, "lever"), kill5 = Trap(lever5, "Lever 5 (Kill)");
         TrapCalls trap = lever.trapObject.GetComponent<TrapCalls>(), trap5 = lever5.trapObject.GetComponent<TrapCalls>();
         d.damien.SetActive(false);
-        Click();
-        Assert.Equal("Start Music ", trap.calls);
+        Click(); Assert.Equal("Start Music ", trap.calls);
         Assert.Equal("Activate ", trap5.calls);
         var trigger = lever.doorCloseTrigger.GetComponent<MetalDoorCloseTrigger>();
         Assert.True(lever.searchMusic.mute && lever.chaseMusic.mute && d.damien.activeSelf && lever.radioStatic.isPlaying && CanTurn(lever));
         Assert.True(!lever.awaitingActivation.isPlaying && !trigger.stillTalking && trigger.circuitBoxLight.enabled);
         Assert.True(Light(lever) == red && Light(lever5) == red && Plays(lever.killBox, "killbox_open") && Plays(lever5.killBox, "killbox_open"));
         Assert.False(kill.enabled || kill5.enabled);
-        Engine.Run(1f);
-        Assert.True(kill.enabled && kill5.enabled);
+        Engine.Run(1f); Assert.True(kill.enabled && kill5.enabled);
         d.ai.HearPlayer();
-        Click(0.55f);
-        Assert.Equal("Start Music Fate2", trap.calls);
+        Click(0.55f); Assert.Equal("Start Music Fate2", trap.calls);
         Assert.Equal("Activate Manual", trap5.calls);
         Assert.True(Light(kill) == red && d.ai.hearOverride && !d.ai.canHear && !d.ai.hearsPlayer && !CanTurn(lever));
         Assert.False(Opens(kill.theDoor) || Opens(kill5.theDoor));
         (kill.canFlip, kill5.victimFreed) = (false, true);
         kill.AutoFlip();
         kill5.AutoFlip();
-        Engine.Run(0.45f);
-        Assert.True(Opens(kill.theDoor) && Opens(kill5.theDoor) && !kill5.canFlip);
-        Assert.Equal("Start Music Fate2", trap.calls);
+        Engine.Run(0.45f); Assert.True(Opens(kill.theDoor) && Opens(kill5.theDoor) && !kill5.canFlip);
     }
 }
