@@ -135,6 +135,9 @@ public class InteractTests : EngineTest
         Click(); Assert.Equal("", text.text);
         p.controls.canControl = true;
         Click(); Assert.Equal("A box.", text.text);
+        Engine.Run(3.9f); Assert.Equal("A box.", text.text);
+        Engine.Run(0.2f); Assert.Equal("", text.text);
+        Click();
         p.linda.transform.position = Z(10);
         Engine.Run(1.1f); Assert.Equal("", text.text);
         text.text = "Other";

@@ -62,6 +62,7 @@ public class ExaminePrompt : MonoBehaviour
 		}
 		if (!requirePosition && near == flag && looking == flag && (linda.GetComponent(typeof(LindaControls1)) as LindaControls1).canControl == flag && Input.GetMouseButtonDown(0))
 		{
+			awayTimer = 0f;
 			if (!isTinyBoxTim)
 			{
 				textObject.text = promptText;
@@ -73,6 +74,7 @@ public class ExaminePrompt : MonoBehaviour
 		}
 		if (requirePosition == flag && (requiredPositionTrigger.GetComponent(typeof(InTriggerZone)) as InTriggerZone).inZone == flag && near == flag && looking == flag && (linda.GetComponent(typeof(LindaControls1)) as LindaControls1).canControl == flag && Input.GetMouseButtonDown(0))
 		{
+			awayTimer = 0f;
 			if (!isTinyBoxTim)
 			{
 				textObject.text = promptText;
@@ -82,9 +84,8 @@ public class ExaminePrompt : MonoBehaviour
 				textObject.text = "For some reason, looking at this particular box makes\nme think of the color pink... That's weird...";
 			}
 		}
-		// awayTimer runs while out of range until it reaches 1, or while near just after
-		// re-entering.
-		if (!near && awayTimer < 1f || near == flag && leftArea == flag)
+		// awayTimer runs while out of range until it reaches 1, and while near.
+		if (!near && awayTimer < 1f || near == flag)
 		{
 			awayTimer += 1f * Time.deltaTime;
 		}

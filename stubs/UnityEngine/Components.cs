@@ -207,6 +207,7 @@ namespace UnityEngine
         internal void Advance(float dt)
         {
             if (!isPlaying || (AudioListener.pause && !ignoreListenerPause)) return;
+            if (clip == null) { Stop(); return; }
             time += dt * Math.Abs(pitch);
             if (time >= clip.length) { if (loop && clip.length > 0) time %= clip.length; else Stop(); }
         }
