@@ -11,9 +11,11 @@ public class ButtonPuzzleTests : EngineTest
         puzzle.enteredString = "";
         puzzle.correctSound = Build.Audio();
         puzzle.incorrectSound = Build.Audio();
-        wheel = Build.Obj("wheel");
+        wheel = Build.Audio().gameObject;
         wheel.AddComponent<SpinWheel>();
-        wheel.AddComponent<LookAtWheel>();
+        var look = wheel.AddComponent<LookAtWheel>();
+        look.linda = new Player().linda;
+        look.crosshairs = Build.Obj("crosshairs").AddComponent<GUITexture>();
         puzzle.theWheel = wheel;
         puzzle.theCage = Build.Obj("cage");
         cage = Build.Anim(puzzle.theCage, 2f, "gate_open_3");
