@@ -26,7 +26,7 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity = 1, range = 10;
+        public float intensity = 1;
         public Color color = Color.white;
     }
 
@@ -37,7 +37,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
     }
 
     public class Material : Object
@@ -110,23 +109,19 @@ namespace UnityEngine
     {
         public string name;
         public AnimationClip clip;
-        public float time, speed = 1, weight;
+        public float time, speed = 1;
         public int layer;
         public bool enabled;
         public WrapMode wrapMode;
         public float length => clip.length;
-        public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
         readonly List<AnimationState> states = new List<AnimationState>();
 
         public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
-        public IEnumerator GetEnumerator() => states.ToList().GetEnumerator();
-        public int GetClipCount() => states.Count;
         public void AddClip(AnimationClip c, string newName)
         {
             states.RemoveAll(s => s.name == newName);
@@ -145,15 +140,13 @@ namespace UnityEngine
             if (state == null) { Debug.LogWarning($"The animation state {name} could not be played because it couldn't be found!"); return false; }
             foreach (AnimationState s in states)
                 if (s != state && s.layer == state.layer && s.enabled) { s.enabled = false; s.time = 0; }
-            if (!state.enabled) { state.enabled = true; state.weight = 1; if (state.speed < 0 && state.time <= 0) state.time = state.length; }
+            if (!state.enabled) { state.enabled = true; if (state.speed < 0 && state.time <= 0) state.time = state.length; }
             return true;
         }
         /// <summary>The fade is instant here: the same as Play.</summary>
         public void CrossFade(string name, float fadeLength = 0.3f) => Play(name);
-        public void Blend(string name, float targetWeight = 1, float fadeLength = 0.3f) => Play(name);
         public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
         public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
 
         internal void Advance(float dt)
         {
@@ -190,23 +183,19 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1, time;
-        public bool mute, loop, playOnAwake = true, ignoreListenerPause;
+        public bool mute, loop;
         /// <summary>Stand-in's own record: the clips passed to PlayOneShot, in order.</summary>
         public List<AudioClip> oneShots = new List<AudioClip>();
-        bool playing, paused;
-
-        public bool isPlaying => playing && !paused;
-        public void Play() { if (clip == null) return; playing = true; paused = false; time = 0; }
-        public void Stop() { playing = false; paused = false; time = 0; }
-        public void Pause() => paused = true;
-        public void UnPause() => paused = false;
+        public bool isPlaying { get; private set; }
+        public void Play() { if (clip == null) return; isPlaying = true; time = 0; }
+        public void Stop() { isPlaying = false; time = 0; }
         public void PlayOneShot(AudioClip c) => oneShots.Add(c);
         public void PlayOneShot(AudioClip c, float volumeScale) => oneShots.Add(c);
 
         /// <summary>Plays in unscaled time; stops at the end of a non-looping clip.</summary>
         internal void Advance(float dt)
         {
-            if (!isPlaying || (AudioListener.pause && !ignoreListenerPause)) return;
+            if (!isPlaying || AudioListener.pause) return;
             if (clip == null) { Stop(); return; }
             time += dt * Math.Abs(pitch);
             if (time >= clip.length) { if (loop && clip.length > 0) time %= clip.length; else Stop(); }
@@ -220,34 +209,30 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
-        public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
+        public bool enabled = true;
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = Vector3.one;
+        public Vector3 center, size = new Vector3(1, 1, 1);
     }
-
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     /// <summary>Moves its object; the ground is the plane y = 0.</summary>
     public class CharacterController : Collider
     {
-        public float height = 2, radius = 0.5f;
+        public float height = 2;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         float fallSpeed;
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
-            if (!enabled) return CollisionFlags.None;
+            if (!enabled) return;
             Vector3 before = transform.position, after = before + motion;
             if (after.y < 0) after.y = 0;
             transform.position = after;
             isGrounded = after.y <= 1e-4f;
             velocity = Time.deltaTime > 0 ? (after - before) / Time.deltaTime : Vector3.zero;
-            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
 
         /// <summary>Moves at speed along the ground (its y ignored), with gravity.</summary>
@@ -261,19 +246,17 @@ namespace UnityEngine
 
     [Flags]
     public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public bool isKinematic, useGravity = true, freezeRotation;
         public RigidbodyConstraints constraints;
 
-        /// <summary>A force over one physics step of 0.02 s.</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>A force on a mass of 1 over one physics step of 0.02 s.</summary>
+        public void AddForce(Vector3 force)
         {
-            if (!isKinematic) velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1) : force * 0.02f / (mode == ForceMode.Force ? mass : 1);
+            if (!isKinematic) velocity += force * 0.02f;
         }
 
         internal void Advance(float dt)
@@ -292,8 +275,6 @@ namespace UnityEngine
         public Collision(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
-        public Collider collider => gameObject.GetComponent<Collider>();
-        public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
     }
 
     /// <summary>What the host sends with OnControllerColliderHit.</summary>
@@ -302,7 +283,6 @@ namespace UnityEngine
         public ControllerColliderHit(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
-        public Collider collider => gameObject.GetComponent<Collider>();
     }
 
     public struct RaycastHit
@@ -311,7 +291,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics
@@ -360,10 +339,7 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
-    public class Cloth : Component
-    {
-        public bool enabled = true;
-    }
+    public class Cloth : Component { }
 
     public class TextMesh : Component
     {
@@ -426,12 +402,11 @@ namespace UnityEngine.AI
     /// <summary>Walks in a straight line to its destination at its speed, facing the way it goes.</summary>
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f, stoppingDistance;
+        public float speed = 3.5f;
         Vector3 target;
         bool hasPath;
         public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
         public bool SetDestination(Vector3 position) { target = position; hasPath = true; return true; }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0;
         public Vector3 velocity { get; private set; }
 
         internal void Advance(float dt)

@@ -227,10 +227,9 @@ namespace UnityEngine
         /// <summary>A copy of an object and its children, with copies of their components' serialized fields.</summary>
         internal static Object Clone(GameObject original, Component which)
         {
-            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag, layer = original.layer };
+            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localRotation = original.transform.localRotation;
-            copy.transform.localScale = original.transform.localScale;
             Object result = copy;
             foreach (Component c in original.components.Where(c => !(c is Transform)).ToArray())
             {

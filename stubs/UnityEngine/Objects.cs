@@ -31,7 +31,7 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keptOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) =>
+        static Object Instantiate(Object original) =>
             original is GameObject go ? Engine.Clone(go, null) : Engine.Clone(((Component)original).gameObject, (Component)original);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
@@ -40,9 +40,6 @@ namespace UnityEngine
             t.position = position; t.rotation = rotation;
             return copy;
         }
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation);
     }
 
     public sealed class GameObject : Object
@@ -51,7 +48,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         bool activeSelfValue = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -97,7 +93,6 @@ namespace UnityEngine
             Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public void SendMessage(string methodName) => SendMessage(methodName, null);
         /// <summary>Calls the method on every script of an active object, whatever its access.</summary>
@@ -127,21 +122,17 @@ namespace UnityEngine
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => owner.GetComponentsInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public void SendMessage(string methodName) => owner.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
     }
 
-    public enum Space { World, Self }
-
-    /// <summary>Position and rotation, local to the parent; scale is held but not applied.</summary>
+    /// <summary>Position and rotation, local to the parent.</summary>
     public class Transform : Component, IEnumerable
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public void SetParent(Transform p)
@@ -153,8 +144,6 @@ namespace UnityEngine
             position = pos; rotation = rot;
         }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
@@ -175,20 +164,11 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+        /// <summary>Moves along its own axes.</summary>
+        public void Translate(Vector3 translation) => position += rotation * translation;
+        /// <summary>Turns about its own axes (degrees).</summary>
+        public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public void LookAt(Transform target) => LookAt(target.position);
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
     }
 
     public class Behaviour : Component
@@ -204,14 +184,11 @@ namespace UnityEngine
                 if (owner != null && owner.activeInHierarchy && this is MonoBehaviour b) Engine.Call(b, value ? "OnEnable" : "OnDisable", null);
             }
         }
-        public bool isActiveAndEnabled => enabledValue && owner.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool started;
-        public bool useGUILayout = true;
-
         /// <summary>The old accessor for the AudioSource on this object.</summary>
         public AudioSource audio => GetComponent<AudioSource>();
 
@@ -223,8 +200,6 @@ namespace UnityEngine
             return result is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
         }
         public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.coroutines.RemoveAll(c => c.owner == this && c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
         public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 
         public static void print(object message) => Debug.Log(message);
