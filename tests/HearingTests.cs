@@ -201,14 +201,21 @@ public class HearingTests : HuntTest
         Assert.True(d.bodyAnim.IsPlaying("damien_run"));
     }
 
-    [Fact]
-    public void RattlingALockedDoorMakesAnActiveDamienHearAtMostOnceASecond()
+    /// <summary>Damien hunting, and a locked door wired to his manager.</summary>
+    LockedDoor Door(out AudioSource source)
     {
         Hunt(new Vector3(0, 0, 10));
-        AudioSource source = Build.Audio(null, 1f, "door");
+        source = Build.Audio(null, 1f, "door");
         var door = source.gameObject.AddComponent<LockedDoor>();
         door.lockedSound = Build.Clip("locked");
         door.damienManager = d.manager;
+        return door;
+    }
+
+    [Fact]
+    public void RattlingALockedDoorMakesAnActiveDamienHearAtMostOnceASecond()
+    {
+        LockedDoor door = Door(out AudioSource source);
         door.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
         Click();
         Assert.Equal(new[] { door.lockedSound }, source.oneShots);
@@ -224,11 +231,7 @@ public class HearingTests : HuntTest
     [Fact]
     public void ALockedDoorRattlesOnlyWhenLookedAtAndNeitherItNorANoiseTellsAnInactiveDamien()
     {
-        Hunt(new Vector3(0, 0, 10));
-        AudioSource source = Build.Audio(null, 1f, "door");
-        var door = source.gameObject.AddComponent<LockedDoor>();
-        door.lockedSound = Build.Clip("locked");
-        door.damienManager = d.manager;
+        LockedDoor door = Door(out AudioSource source);
         Click();
         Assert.Empty(source.oneShots);
         d.damien.SetActive(false);
