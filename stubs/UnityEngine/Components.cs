@@ -87,7 +87,8 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    /// <summary>Default: a clip stops at its end; Loop: it wraps.</summary>
+    public enum WrapMode { Default = 0, Loop = 2 }
 
     public class AnimationEvent
     {
@@ -102,7 +103,6 @@ namespace UnityEngine
         public WrapMode wrapMode;
         internal readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
         public void AddEvent(AnimationEvent e) => eventList.Add(e);
-        public AnimationEvent[] events => eventList.ToArray();
     }
 
     public class AnimationState
@@ -162,7 +162,6 @@ namespace UnityEngine
                         Engine.Fire(gameObject, e);
                 if (!ended) { s.time = after; continue; }
                 if (s.wrapMode == WrapMode.Loop && len > 0) s.time = forward ? after % len : len + after % len;
-                else if (s.wrapMode == WrapMode.ClampForever) s.time = forward ? len : 0;
                 else { s.enabled = false; s.time = 0; }
             }
         }
