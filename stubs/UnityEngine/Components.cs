@@ -373,7 +373,7 @@ namespace UnityEngine
         public static bool enabled = true;
         public static GUISkin skin;
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
-        public static bool Toggle(Rect position, bool value, string text) { Engine.guiTexts.Add(text); return value; }
+        public static bool Toggle(Rect position, bool value, string text) => value;
     }
 
     public static class GUILayout
