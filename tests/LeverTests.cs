@@ -84,15 +84,18 @@ public class LeverTests : EngineTest
         Engine.Run(0.15f); Assert.True(timer.timerUpSound.isPlaying && Light(timer) == green && Opens(timer.theDoor) && !d.ai.hearsPlayer);
     }
 
+    /// <summary>A trap lever, disabled until its head crusher room's door trigger enables it (about 46.9 s after entry), and its kill lever.</summary>
     Lever Trap(Lever l, string killLever)
     {
-        l.trapActivation = true;
+        (l.trapActivation, l.enabled) = (true, false);
         (l.trapObject, l.trapScriptName) = (Build.Obj("trap"), "TrapCalls");
         l.trapObject.AddComponent<TrapCalls>();
-        (l.searchMusic, l.chaseMusic, l.awaitingActivation, l.radioStatic) = (Build.Audio(), Build.Audio(), Build.Audio(), Build.Audio());
-        l.awaitingActivation.Play();
+        (l.searchMusic, l.chaseMusic, l.awaitingActivation, l.radioStatic) = (Build.Audio(), Build.Audio(), Build.Audio(null, 99f), Build.Audio());
         var trigger = (l.doorCloseTrigger = Build.Obj("door trigger")).AddComponent<MetalDoorCloseTrigger>();
-        trigger.enabled = false;
+        (trigger.headCrusherRoom, trigger.playNextMessage, trigger.trapLever, trigger.awaitingActivation) = (true, true, l.gameObject, l.awaitingActivation);
+        (trigger.doorToClose, trigger.doorCloseBarrier, trigger.nextMessage, trigger.headCrusherSceneAudio) = (Anim("metal_door_close"), Build.Obj("barrier"), Build.Audio(), Build.Audio());
+        (trigger.wheelMaterial, trigger.bulbMaterial, trigger.lightsToTurnOn) = (new Material(), new Material(), new Light[0]);
+        trigger.blackScreen = Build.Obj("black screen").AddComponent<GUITexture>();
         (trigger.circuitBoxLight = Build.Audio().gameObject.AddComponent<Light>()).enabled = false;
         (trigger.circuitBoxLightObject = Build.Obj("box")).AddComponent<MeshRenderer>().sharedMaterials = new Material[2];
         Lever kill = Make(killLever);
@@ -108,6 +111,9 @@ public class LeverTests : EngineTest
         Lever kill = Trap(lever, "lever"), kill5 = Trap(lever5, "Lever 5 (Kill)");
         TrapCalls trap = lever.trapObject.GetComponent<TrapCalls>(), trap5 = lever5.trapObject.GetComponent<TrapCalls>();
         d.damien.SetActive(false);
+        foreach (Lever l in new[] { lever, lever5 }) l.doorCloseTrigger.SendMessage("OnTriggerEnter", p.linda.GetComponent<Collider>());
+        Engine.Run(47f);
+        lever.awaitingActivation.Play();
         Click(); Assert.Equal("Start Music ", trap.calls);
         Assert.Equal("Activate ", trap5.calls);
         var trigger = lever.doorCloseTrigger.GetComponent<MetalDoorCloseTrigger>();
@@ -125,5 +131,6 @@ public class LeverTests : EngineTest
         kill.AutoFlip();
         kill5.AutoFlip();
         Engine.Run(0.45f); Assert.True(Opens(kill.theDoor) && Opens(kill5.theDoor) && !kill5.canFlip);
+        Engine.Run(5f); Assert.False(lever.awaitingActivation.isPlaying || lever5.awaitingActivation.isPlaying);
     }
 }

@@ -117,7 +117,7 @@ public class MetalDoorCloseTrigger : MonoBehaviour {
 			}
 				
 			(doorToClose.GetComponent(typeof(Animation)) as Animation).Play ("metal_door_close");
-			StartCoroutine(MessageDelay());
+			StartCoroutine("MessageDelay");
 			
 			if(muteAudio == true) {
 				
@@ -151,7 +151,7 @@ public class MetalDoorCloseTrigger : MonoBehaviour {
 				entered = true;
 				doorCloseBarrier.SetActive (true);
 				(doorToClose.GetComponent (typeof(Animation)) as Animation).Play ("metal_door_close");
-				StartCoroutine (MessageDelay());
+				StartCoroutine ("MessageDelay");
 				if(triggerAudio == true)
 					StartCoroutine(AudioTriggerDelay());
 				if(disablePreviousRoom == true)
