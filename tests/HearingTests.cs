@@ -56,7 +56,7 @@ public class HearingTests : HuntTest
     }
 
     [Fact]
-    public void TheZoneIgnoresPlainPickupsAndClearsWhenAnyPickupLeaves()
+    public void TheZoneIgnoresPlainPickupsAndClearsWhenItsItemLeavesOrIsDestroyed()
     {
         Hunt(new Vector3(0, 0, 10));
         DamienDetectDestructible zone = Zone();
@@ -69,8 +69,16 @@ public class HearingTests : HuntTest
         zone.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
         Assert.Same(item, zone.theDestructible);
         zone.SendMessage("OnTriggerExit", Build.Trigger("Pickup"));
+        Assert.Same(item, zone.theDestructible);
+        zone.SendMessage("OnTriggerExit", item.GetComponent<Collider>());
         Assert.False(zone.destructibleInZone);
         Assert.Null(zone.theDestructible);
+        zone.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
+        d.cleaver.GetComponent<Cleaver>().destructible = item;
+        Object.Destroy(item);
+        Engine.Run(0.1f);
+        Assert.False(zone.destructibleInZone);
+        Assert.Null(d.cleaver.GetComponent<Cleaver>().destructible);
     }
 
     [Fact]

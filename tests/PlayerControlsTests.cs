@@ -132,6 +132,8 @@ public class PlayerControlsTests : EngineTest
         Ctrl();
         Assert.False(c.isUnder);
         Assert.True(c.isResurfacing && c.waterLapping.mute);
+        Ctrl();
+        Assert.False(c.isSubmerging || c.canControl);
         Engine.Run(1.1f);
         Assert.False(c.isResurfacing || c.waterLapping.mute);
         Assert.True(c.canControl);

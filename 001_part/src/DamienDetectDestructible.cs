@@ -45,9 +45,9 @@ public class DamienDetectDestructible : MonoBehaviour
 
 		// If the destructible has been destroyed or removed from the zone, 
 		// then set destructibleInZone to false and proceed accordingly
-		if (theDestructible != null    &&   theDestructible.GetComponent("destruction") == null)  {
+		if (destructibleInZone == ohYesThereIs    &&   (theDestructible == null || theDestructible.GetComponent("destruction") == null))  {
 			
-				// The zone and the Cleaver both forget the item as soon as its "destruction"
+				// The zone and the Cleaver both forget the item as soon as it or its "destruction"
 				// component is gone.
 				destructibleInZone = false;
 				theDestructible = null;
@@ -74,14 +74,14 @@ public class DamienDetectDestructible : MonoBehaviour
 		}
 	}
 
-	// If a pickup leaves the zone while destructibleInZone is true,
+	// If the tracked pickup leaves the zone while destructibleInZone is true,
 	// then the zone is cleared and Damien can stop attacking
 	public void OnTriggerExit(Collider other)
 	{
 		bool ohYesThereIs = true;
 
-		// Any Pickup leaving clears the zone, whichever pickup it is.
-		if (other.CompareTag("Pickup")  &&  destructibleInZone == ohYesThereIs)        {
+		// Only the tracked pickup leaving clears the zone; other pickups pass through.
+		if (other.gameObject == theDestructible  &&  destructibleInZone == ohYesThereIs)        {
 			destructibleInZone = false;
 			theDestructible = null;
 		}

@@ -240,7 +240,9 @@ public class LindaControls1 : MonoBehaviour
 				{
 					// isUnder is cleared at once, so from the next frame the wading rules apply
 					// while the "resurface" clip plays. isResurfacing keeps that clip crossfading
-					// until Resurface clears it.
+					// until Resurface clears it. Control is dropped, as for a dive, so no dive
+					// starts before Resurface finishes.
+					canControl = false;
 					isResurfacing = true;
 					isUnder = false;
 					StartCoroutine(Resurface());
@@ -443,8 +445,7 @@ public class LindaControls1 : MonoBehaviour
 
 	public virtual IEnumerator Resurface()
 	{
-		// Control stays with the player during the clip, and canControl is set true again
-		// afterwards.
+		// Control returns to the player once the clip has played.
 		yield return new WaitForSeconds(((Animation)((Component)Camera.main).GetComponent(typeof(Animation)))["resurface"].length);
 		waterLapping.mute = false;
 		isResurfacing = false;
