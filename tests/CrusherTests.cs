@@ -67,12 +67,12 @@ public class CrusherTests : EngineTest
         Engine.Run(8.05f);
         Assert.True(anim.IsPlaying("crusher_down_11"));
         Engine.Run(24.5f);
-        Assert.Equal(new[] { hc.teethClose }, hc.audio.oneShots);
+        Assert.Equal(new[] { hc.teethClose }, hc.GetComponent<AudioSource>().oneShots);
         Engine.Run(16f);
         Assert.True(Skin(0) == crush1 && lever.canFlip);
         Engine.Run(12.5f);
         Assert.False(lever.canFlip || hc.canSave || Ai.canHear || Ai.hearsPlayer);
-        Assert.True(hc.deathSound.isPlaying && hc.audio.oneShots.Last() == hc.dieSound);
+        Assert.True(hc.deathSound.isPlaying && hc.GetComponent<AudioSource>().oneShots.Last() == hc.dieSound);
         Engine.Run(2.4f);
         Assert.True(!Rb(hc.eyeLeft) && hc.eyesMaterial.mainTexture == crush2);
         Engine.Run(0.2f);

@@ -183,6 +183,7 @@ public class HandleTests : EngineTest
         r.amp.ma = 25;
         LookAtHandle h = r.At(0);
         h.canGrab = true;
+        h.audioSourcesInRoom2 = new AudioSource[0];
         Input.SetMouseButton(0, true);
         Engine.Run(0.05f);
         Assert.True(h.heartHUD.enabled && h.heartSound.isPlaying && h.heartHUD.GetComponent<Animation>().IsPlaying("alert_flash"));
@@ -204,6 +205,7 @@ public class HandleTests : EngineTest
         r.amp.ma = 5;
         LookAtHandle h = r.At(0);
         h.canGrab = h.lungsParalyzed = true;
+        h.audioSourcesInRoom2 = new AudioSource[0];
         Input.SetMouseButton(0, true);
         Engine.Run(0.05f);
         Assert.True(h.lungsHUD.enabled && h.lungsSound.isPlaying && h.lungsHUD.GetComponent<Animation>().IsPlaying("lungs_hud_in"));

@@ -126,6 +126,7 @@ public class HealthTests : EngineTest
         Player p = Dying(out var vig);
         var zone = Build.Obj("kill zone").AddComponent<PieceMakerKillZone>();
         zone.linda = p.linda;
+        p.health.audioSourcesToMute = new[] { null, p.health.audioSourcesToMute[0] };
         Engine.Frame();
         zone.SendMessage("OnTriggerEnter", Build.Trigger("Player"));
         DeathEffectsOn(p, vig);
@@ -134,7 +135,7 @@ public class HealthTests : EngineTest
         Assert.Equal((false, CursorLockMode.Locked), (Cursor.visible, Cursor.lockState));
         Assert.False(p.pause.canPause);
         Assert.True(p.health.dieSound.isPlaying);
-        Assert.True(p.health.audioSourcesToMute[0].mute);
+        Assert.True(p.health.audioSourcesToMute[1].mute);
         Engine.Run(1.9f);
         Assert.Equal("", SceneManager.GetActiveScene().name);
         Engine.Run(0.2f);

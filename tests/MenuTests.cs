@@ -38,7 +38,7 @@ public class MenuTests : EngineTest
         Gui("Continue"); Engine.Frame(); Assert.False(p.pause.paused || AudioListener.pause || Cursor.visible || p.pause.pausedGUI.enabled);
         Assert.True(Time.timeScale == 1 && p.controls.canControl && look.enabled);
         Tap(KeyCode.Escape); Engine.Frame(); Assert.True(p.pause.paused);
-        Tap(KeyCode.Escape); Engine.Frame(); Assert.False(p.pause.paused);
+        Tap(KeyCode.Escape); Engine.Frame(); Assert.False(p.pause.paused || p.pause.pausedGUI.enabled);
         p.pause.canPause = false;
         Tap(KeyCode.Escape); Engine.Frame(); Assert.False(p.pause.paused);
     }
@@ -59,6 +59,9 @@ public class MenuTests : EngineTest
         Assert.True(p.pause.howToPlayScreen.enabled);
         Gui("Back");
         Assert.False(p.pause.howToPlay || p.pause.howToPlayScreen.enabled);
+        Gui("How to Play"); Tap(KeyCode.Escape); Engine.Frame();
+        Assert.False(p.pause.paused || p.pause.howToPlayScreen.enabled);
+        Tap(KeyCode.Escape); Engine.Frame();
         Gui("Quit"); Gui("No"); Engine.Frame(); Assert.Contains("Continue", Engine.guiTexts);
         Gui("Quit"); Gui("Yes");
         Assert.Equal("main_menu", Application.loadedLevelName);

@@ -119,16 +119,15 @@ public class LookAtHandle : MonoBehaviour
 				if (holdingCounter >= 10 && !isDead)
 				{
 					isDead = true;
-					// The HUD hiding and ShockedDead coroutine sit inside the loop, so they run
-					// once per source and not at all if audioSourcesInRoom2 is empty.
+					// The HUDs hide and ShockedDead starts once, however many sources are muted.
 					foreach (AudioSource source in audioSourcesInRoom2)
 					{
 						source.mute = true;
-						handsHUD.gameObject.SetActive(false);
-						lungsHUD.gameObject.SetActive(false);
-						heartHUD.gameObject.SetActive(false);
-						StartCoroutine(linda.GetComponent<PlayerHealth>().ShockedDead());
 					}
+					handsHUD.gameObject.SetActive(false);
+					lungsHUD.gameObject.SetActive(false);
+					heartHUD.gameObject.SetActive(false);
+					StartCoroutine(linda.GetComponent<PlayerHealth>().ShockedDead());
 				}
 			}
 			if (heartDanger == true)
@@ -154,11 +153,11 @@ public class LookAtHandle : MonoBehaviour
 					foreach (AudioSource source in audioSourcesInRoom2)
 					{
 						source.mute = true;
-						handsHUD.gameObject.SetActive(false);
-						lungsHUD.gameObject.SetActive(false);
-						heartHUD.gameObject.SetActive(false);
-						StartCoroutine(linda.GetComponent<PlayerHealth>().ShockedDead());
 					}
+					handsHUD.gameObject.SetActive(false);
+					lungsHUD.gameObject.SetActive(false);
+					heartHUD.gameObject.SetActive(false);
+					StartCoroutine(linda.GetComponent<PlayerHealth>().ShockedDead());
 				}
 			}
 		}

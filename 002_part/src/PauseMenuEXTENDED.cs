@@ -184,6 +184,7 @@ public class PauseMenuEXTENDED : MonoBehaviour
 			if (Input.GetKeyDown(KeyCode.Escape) && howToPlay==true && !isMainMenu)
 			{
 				howToPlay=false;
+				howToPlayScreen.enabled=false;
 			}
 			// Resume only when no sub-panel is open; timeScale is restored here because the
 			// unpause coroutine waits in scaled time.
@@ -191,6 +192,10 @@ public class PauseMenuEXTENDED : MonoBehaviour
 			{
 				Time.timeScale=1f;
 				StartCoroutine(Unpause());
+				if ((bool) pausedGUI)
+				{
+					pausedGUI.enabled=false;
+				}
 			}
 		}
 		// areYouSure blocks re-pausing while the quit prompt is up.

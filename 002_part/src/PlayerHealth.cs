@@ -188,8 +188,11 @@ public class PlayerHealth : MonoBehaviour
 		dieSound.Play();
 		for(int i = 0; i < audioSourcesToMute.Length; i++)
 		{
-			// Unlike GotHit, there is no null check here, so every slot must be assigned.
-			audioSourcesToMute[i].mute = true;
+			// Entries may be empty here, as in GotHit, so null slots are skipped.
+			if(audioSourcesToMute[i] != null)
+			{
+				audioSourcesToMute[i].mute = true;
+			}
 		}
 		Camera.main.GetComponent<CameraShake>().isDead = true;
 		Camera.main.GetComponent<SimpleSmoothMouseLook>().enabled = false;

@@ -13,9 +13,9 @@ public class RadioStatic : MonoBehaviour {
 		// Lerp by 2*deltaTime eases the volume toward 0.8 or 0 each frame and never quite reaches
 		// it.
 		if (radioIn == true)
-			audio.volume = Mathf.Lerp (audio.volume, (float)0.8, (2 * Time.deltaTime));
+			GetComponent <AudioSource> ().volume = Mathf.Lerp (GetComponent <AudioSource> ().volume, (float)0.8, (2 * Time.deltaTime));
 		else
-			audio.volume = Mathf.Lerp (audio.volume, 0, (2 * Time.deltaTime));
+			GetComponent <AudioSource> ().volume = Mathf.Lerp (GetComponent <AudioSource> ().volume, 0, (2 * Time.deltaTime));
 	}
 	
 	/// <summary>

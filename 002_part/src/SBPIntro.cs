@@ -28,7 +28,7 @@ public class SBPIntro : MonoBehaviour {
 		movTexture.Play ();
 		yield return new WaitForSeconds (0.4f);
 		canSkip = true;
-		yield return new WaitForSeconds (audio.clip.length);
+		yield return new WaitForSeconds (GetComponent <AudioSource> ().clip.length);
 		// Cleared so a space press during loading cannot start Skip as well.
 		canSkip = false;
 		Application.LoadLevel (sceneToLoad);
@@ -37,7 +37,7 @@ public class SBPIntro : MonoBehaviour {
 	public IEnumerator Skip ()
 	{
 		movTexture.Stop ();
-		audio.Stop ();
+		GetComponent <AudioSource> ().Stop ();
 		blackScreen.enabled = true;
 		yield return new WaitForSeconds (0.1f);
 		Application.LoadLevel (sceneToLoad);

@@ -11,6 +11,6 @@ public class SearchMusic : MonoBehaviour {
 	void Update () {
 		float temp = Vector3.Distance (linda.position, damien.position);
 		// Pitch is 1 within 3 units and 0.9 from about 3.33 units on.
-		audio.pitch = Mathf.Clamp (3 / temp, 0.9f, 1);
+		GetComponent <AudioSource> ().pitch = Mathf.Clamp (3 / temp, 0.9f, 1);
 	}
 }
