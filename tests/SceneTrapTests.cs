@@ -73,6 +73,10 @@ public class SceneTrapTests : EngineTest
         shaft.SendMessage("OnTriggerEnter", Build.Trigger("Sight"));
         Engine.Frame();
         Assert.True(shaft.crosshairs.enabled);
+        MenuTests.Tap(KeyCode.Escape); Engine.Frame();
+        Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false);
+        Assert.False(shaft.clicked);
+        MenuTests.Tap(KeyCode.Escape); Engine.Frame();
         Input.SetMouseButton(0, true);
         Engine.Frame();
         Assert.False(p.controls.canControl || p.controls.enabled || p.cam.GetComponent<SimpleSmoothMouseLook>().enabled);

@@ -52,8 +52,9 @@ public class LookIntoShaftTrigger : MonoBehaviour {
 			if(!crosshairs.enabled)
 				crosshairs.enabled = true;
 			
-			// clicked and canLook both stop KillDelay from starting twice.
-			if(Input.GetMouseButtonDown(0) && !clicked)
+			// clicked and canLook both stop KillDelay from starting twice; a click in the pause
+			// menu does not count.
+			if(Input.GetMouseButtonDown(0) && !clicked && !linda.GetComponent<PauseMenuEXTENDED>().paused)
 			{
 				
 				clicked = true;
