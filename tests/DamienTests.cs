@@ -78,6 +78,14 @@ public class DamienTests : HuntTest
         Hold(true, "Right");
         Engine.Run(1.1f);
         Assert.True(d.ai.hearsPlayer);
+        // Heard mid-stall, chased, then lost: he stalls and listens again at his next point.
+        Hold(false, "Right");
+        p.linda.transform.position = new Vector3(0, 0, -20);
+        Engine.Run(1.2f);
+        Assert.True(d.ai.chasing);
+        d.ai.StartCoroutine(d.ai.LosePlayer());
+        for (int i = 0; i < 600 && !d.ai.listening; i++) Engine.Frame();
+        Assert.True(d.ai.listening);
     }
 
     [Fact]

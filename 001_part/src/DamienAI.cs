@@ -525,6 +525,9 @@ public class DamienAI : MonoBehaviour
     public virtual void Search()
     {
         const bool num = true;
+        // Cleared here as well, since a Stall cut short by StopAllCoroutines never clears it, so
+        // each new search point is stalled at.
+        stalling = false;
         if (enterFirst == num)
         {
             enterFirst = false;
