@@ -70,6 +70,7 @@ public class HealthTests : EngineTest
         Engine.Run(5.9f);
         Assert.Equal("", SceneManager.GetActiveScene().name);
         Assert.False(d.ai.searching);
+        Assert.Equal(1f, vig.blur);
         Engine.Run(0.2f);
         Assert.Equal("game_over", SceneManager.GetActiveScene().name);
     }

@@ -160,6 +160,9 @@ public class MenuTests : EngineTest
         Click(m.delete); Engine.Run(0.1f); Assert.False(PlayerPrefs.HasKey("Level Name") || PlayerPrefs.HasKey("Health") || m.delete.gameObject.activeSelf || m.cont.enabled);
         Assert.Equal(Color.green, m.cont.GetComponent<TextMesh>().color);
         Click(m.cont); Engine.Frame(); Assert.Equal("level_4", Application.loadedLevelName);
+        m = new Menu();
+        Engine.Frame();
+        Click(m.cont); Engine.Frame(); Assert.False(m.black.enabled || m.music.mute || !m.others.activeSelf);
     }
 
     static GameOver GameOverButton()

@@ -28,6 +28,7 @@ public class LindaControls1 : MonoBehaviour
 	public GUIText promptText;
 	public AudioSource takeBreathSound;
 	private bool firstSubmerge;
+	private bool zoomBlurOn;
 
 	public LindaControls1()
 	{
@@ -111,15 +112,18 @@ public class LindaControls1 : MonoBehaviour
 			Camera.main.fieldOfView = (float)Mathf.Lerp(Camera.main.fieldOfView, 58, (float)((float)Time.deltaTime * 4));
 		}
 		// The blur value from before the zoom is saved on the press frame only. It is written back
-		// on release, or on any frame without control where the blur differs, so a zoom cut short
-		// by a cutscene does not leave the extra blur behind.
+		// once, on release or on the first frame without control while the zoom blur is on, so a
+		// zoom cut short by a cutscene does not leave the extra blur behind, and blur that other
+		// scripts set (hits, death) stays.
 		if (canControl == yes && Input.GetMouseButtonDown(2))
 		{
 			originalBlur = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)Camera.main).GetComponent("VignetteAndChromaticAberration"), "blur"));
 			RuntimeServices.SetProperty(((Component)Camera.main).GetComponent("VignetteAndChromaticAberration"), "blur", 0.6f);
+			zoomBlurOn = true;
 		}
-		if ((canControl == yes && Input.GetMouseButtonUp(2)) || (!canControl && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)Camera.main).GetComponent("VignetteAndChromaticAberration"), "blur"), originalBlur)))
+		if (zoomBlurOn == yes && ((canControl == yes && Input.GetMouseButtonUp(2)) || !canControl))
 		{
+			zoomBlurOn = false;
 			RuntimeServices.SetProperty(((Component)Camera.main).GetComponent("VignetteAndChromaticAberration"), "blur", originalBlur);
 		}
 		if (isSubmerging == yes)

@@ -101,7 +101,8 @@ public class MenuButtons : MonoBehaviour
 			DeleteSaveData();
 		}
 		
-		if(continueButton == true){
+		// With no saved level there is nothing to continue, so the click does nothing.
+		if(continueButton == true && PlayerPrefs.HasKey("Level Name")){
 			foreach(GameObject objectB in buttonsToDisable){
 			objectB.SetActive(false);}
 			
