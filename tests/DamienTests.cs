@@ -177,6 +177,15 @@ public class DamienTests : HuntTest
         d.ai.HearDistraction();
         Assert.False(d.ai.chasing);
         Assert.True(d.ai.chaseMusic.GetComponent<Animation>().IsPlaying("chase_fade_out"));
+        // Broken off mid-swing, he is not left attacking.
+        Engine.Reset();
+        Hunt(new Vector3(0, 0, 4), chase: true);
+        for (int i = 0; i < 300 && !d.ai.attacking; i++) Engine.Frame();
+        p.linda.transform.position = new Vector3(0, 0, -20);
+        Engine.Frame();
+        d.ai.HearDistraction();
+        Engine.Run(1.5f);
+        Assert.False(d.ai.attacking);
     }
 
     [Fact]

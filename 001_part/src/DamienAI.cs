@@ -903,6 +903,8 @@ public class DamienAI : MonoBehaviour
             searching = false;
             listening = false;
             StopAllCoroutines();
+            // A swing cut short here would otherwise leave attacking set for good.
+            attacking = false;
             _ = StartCoroutine("DistractedDelay");
         }
     }
